@@ -49,7 +49,9 @@ namespace LoveMath.Player
                 {
                     case "show": return Show();
                     case "tap":
+                        Button hit = ButtonAt(new Vector2(F(p[1]), F(p[2])));
                         Touch(0, TouchPhase.Began, new Vector2(F(p[1]), F(p[2])), Vector2.zero);
+                        if (hit != null) hit.onClick.Invoke();
                         Touch(0, TouchPhase.Ended, new Vector2(F(p[1]), F(p[2])), Vector2.zero);
                         Frames(2);
                         return null;
@@ -57,7 +59,7 @@ namespace LoveMath.Player
                         Drag(new Vector2(F(p[1]), F(p[2])), new Vector2(F(p[3]), F(p[4])));
                         return null;
                     case "press":
-                        Button b = Find<Button>(p[1]);
+                        Button b = Find<Button>(p[1]) ?? Labelled(string.Join(" ", p, 1, p.Length - 1));
                         if (b == null) return "no button " + p[1];
                         b.onClick.Invoke();
                         Frames(2);
@@ -118,6 +120,33 @@ namespace LoveMath.Player
             return null;
         }
 
+        /// The active button with that label text.
+        static Button Labelled(string text)
+        {
+            foreach (var (go, _) in Engine.Walk())
+            {
+                Button b = go.GetComponent<Button>();
+                Text t = b == null ? null : go.GetComponentInChildren<Text>();
+                if (t != null && t.text == text) return b;
+            }
+            return null;
+        }
+
+        /// The topmost active button under a screen point, as the event system finds it.
+        static Button ButtonAt(Vector2 p)
+        {
+            Button found = null;
+            foreach (var (go, _) in Engine.Walk())
+            {
+                Button b = go.GetComponent<Button>();
+                if (b == null || !(go.transform is RectTransform rt)) continue;
+                Vector2 c = Engine.ScreenPoint(rt);
+                Vector3 s = rt.lossyScale;
+                if (System.Math.Abs(p.x - c.x) <= rt.sizeDelta.x * s.x / 2 && System.Math.Abs(p.y - c.y) <= rt.sizeDelta.y * s.y / 2) found = b;
+            }
+            return found;
+        }
+
         /// What is on screen: each active object, its screen position and size, its text, sprite or value.
         public static string Show()
         {
@@ -125,7 +154,6 @@ namespace LoveMath.Player
             sb.AppendLine("scene " + Engine.CurrentScene);
             foreach (var (go, depth) in Engine.Walk())
             {
-                if (go.name == "Global" && depth == 0) continue;
                 sb.Append(new string(' ', depth * 2)).Append(go.name);
                 if (go.transform is RectTransform rt && go.transform.parent != null)
                 {

@@ -212,6 +212,12 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class { return _go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _go.GetComponent(type); }
         public T GetComponentInChildren<T>() where T : class { return _go.GetComponentInChildren<T>(); }
+        public T GetComponentInParent<T>() where T : class
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+                if (t.GetComponent<T>() is T found) return found;
+            return null;
+        }
     }
 
     public class Behaviour : Component

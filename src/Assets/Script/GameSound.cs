@@ -62,7 +62,7 @@ public class GameSound : MonoBehaviour
     /// </summary>
     /// <param name="name"></param>
     /// <param name="loop"></param>
-    public void PlaySound(string name, bool loop, float delaytime)
+    public void PlaySound(string name, bool loop = false, float delaytime = 0)
     {
         try
         {

@@ -192,12 +192,12 @@ public class ItemTool {
     /// <param name="show"></param>
     /// <param name="speed"></param>
     /// <param name="delaytime"></param>
-    public static void AutoMove(MoveAuto moveControl, Vector3 targetPoint, bool uniform, bool show, float speed, float delaytime)
+    public static void AutoMove(MoveAuto moveControl, Vector3 targetPoint, bool uniform, bool show, float speed, float delaytime = 0)
     {
         AutoMove(moveControl, new Vector3[1] { targetPoint }, uniform, show, speed, delaytime);
     }
 
-    public static void AutoMove(MoveAuto moveControl, Vector3[] targetPoints, bool uniform, bool show, float speed, float delaytime)
+    public static void AutoMove(MoveAuto moveControl, Vector3[] targetPoints, bool uniform, bool show, float speed, float delaytime = 0)
     {
         moveControl.MoveDelta = speed;
         moveControl.EndShow = show;
@@ -213,12 +213,12 @@ public class ItemTool {
         soundControl.PlaySound(SoundName, loop, delaytime);
     }
 
-    public static void AutoScale(ScaleAuto scaleControl, Vector3 sourcescale, Vector3 targetScale, bool endshow, float speed, float delaytime)
+    public static void AutoScale(ScaleAuto scaleControl, Vector3 sourcescale, Vector3 targetScale, bool endshow, float speed, float delaytime = 0)
     {
         ItemTool.AutoScale(scaleControl, sourcescale, new Vector3[1] { targetScale }, endshow, speed, delaytime);
     }
 
-    public static void AutoScale(ScaleAuto scaleControl, Vector3 sourcescale, Vector3[] targetScale, bool endshow, float speed, float delaytime)
+    public static void AutoScale(ScaleAuto scaleControl, Vector3 sourcescale, Vector3[] targetScale, bool endshow, float speed, float delaytime = 0)
     {
         scaleControl.SourceScale = sourcescale;
         scaleControl.ScaleSpeed = speed;
@@ -265,7 +265,7 @@ public class ItemTool {
         turnControl.BegeinTrun();
     }
 
-    public static void AutoShowNum(NumAuto numControl, int start, int end, int step, bool endshow, float changetime,float delaytime) {
+    public static void AutoShowNum(NumAuto numControl, int start, int end, int step, bool endshow, float changetime,float delaytime = 0) {
         numControl.StartValue = start;
         numControl.EndValue = end;
         numControl.StepValue = step;

@@ -170,7 +170,7 @@ public class ImageTool {
     /// <param name="target"></param>
     /// <param name="t"></param>
     /// <returns>true达到目的地</returns>
-    public static bool MoveImage(ref RectTransform rectF,Vector3 target,float t,bool isScreenPos)
+    public static bool MoveImage(ref RectTransform rectF,Vector3 target,float t,bool isScreenPos = false)
     {
         float distance = Vector3.Distance(rectF.anchoredPosition3D, target);
         if (distance > 1)

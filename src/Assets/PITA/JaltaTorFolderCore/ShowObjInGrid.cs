@@ -106,7 +106,7 @@ public class ShowObjInGrid : MonoBehaviour {
                 return;
             }
             InputCommand.UpdateCommand();
-            if (Global.instance.deviceType == DeviceType.Standalone) {
+            if (Global.instance.deviceType == DeviceType.Win) {
                 if (Global.instance.InputType == enum_InputType.Mouse) {
                     OnTouchOpration();
                 }

@@ -54,7 +54,7 @@ public class MakeObjInGrid
     {
         try
         {
-            if (e == enum_SHUZI.Image)
+            if (e == enum_SHUZI.SHAIZI)
             {
                 item.ShowMode = enum_ImageMode.Normal;
 
