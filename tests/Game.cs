@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using LoveMath.Player;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// The game booted once for the test run, as the player boots it (the engine and Global are one per process).
+public static class Game
+{
+    public static readonly string Data = Path.Combine(Path.GetTempPath(), "lovemath-tests-" + Guid.NewGuid().ToString("N"));
+    static bool _booted;
+
+    public static void Boot()
+    {
+        if (_booted) return;
+        _booted = true;
+        Host.Boot(Data);
+    }
+
+    public static void Run(string command)
+    {
+        string output = Host.Run(command);
+        Assert.False(output != null && (output.StartsWith("no ") || output.StartsWith("bad ")), output);
+    }
+
+    public static void Open(string scene)
+    {
+        Engine.LoadScene(scene);
+        Host.Frames(3);
+    }
+
+    public static T Find<T>(string name) where T : Component { return Host.Find<T>(name); }
+
+    public static bool Shown(string name)
+    {
+        foreach (var (go, _) in Engine.Walk()) if (go.name == name) return true;
+        return false;
+    }
+
+    /// Types the answer of the parents' question and submits it.
+    public static void Answer(bool right)
+    {
+        Match m = Regex.Match(Find<Text>("QuestionText").text, @"(\d+) × (\d+) \+ (\d+)");
+        int answer = int.Parse(m.Groups[1].Value) * int.Parse(m.Groups[2].Value) + int.Parse(m.Groups[3].Value);
+        Run("type Result " + (right ? answer : answer + 1));
+        Run("press BtnSubmit");
+    }
+
+    /// A new profile made through the profile screen.
+    public static void NewProfile(string name)
+    {
+        Open("User");
+        if (!Shown("NewUserUI"))
+        {
+            Run("press BtnNewUser");
+            Answer(true);
+        }
+        Run("type UserNameText " + name);
+        Run("press BtnCreate");
+    }
+}
+
+[CollectionDefinition("game", DisableParallelization = true)]
+public class GameCollection { }
