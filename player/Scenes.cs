@@ -25,6 +25,7 @@ namespace LoveMath.Player
             {
                 case "Start": StartScene(); return true;
                 case "User": UserScene(); return true;
+                case "main": MainScene(); return true;
                 default: return false;
             }
         }
@@ -105,6 +106,42 @@ namespace LoveMath.Player
             ui.Result = ui.Questionwin.Result = Field("Result", question.transform, 0, 0);
             Btn("BtnSubmit", question.transform, 0, -120, ui, "SubmitQuestion");
             Btn("BtnCloseQuestion", question.transform, 250, 150, ui, "ShowQuestion", "");
+        }
+
+        /// The main screen: the four worlds, the purchase state, the sound settings window.
+        static void MainScene()
+        {
+            Transform c = Canvas().transform;
+            GameObject main = Obj("mainScreen", c, 0, 0, Screen.width, Screen.height);
+            mainScreen screen = main.AddComponent<mainScreen>();
+            GameObject question = Obj("Questionwin", c, 0, 0, 600, 400, false);
+            screen.Questionwin = question.AddComponent<QuestionUI>();
+            screen.Questionwin.QuestionText = Label("QuestionText", question.transform, 0, 100);
+            screen.Questionwin.Result = Field("Result", question.transform, 0, 0);
+            Btn("BtnCloseQuestion", question.transform, 250, 150, screen, "ShowQuestion", 0);
+
+            GameState state = Obj("GameState", main.transform).AddComponent<GameState>();
+            state.mainui = screen;
+            state.StateImage = Obj("StateImage", main.transform, 0, 250, 300, 80).AddComponent<Image>();
+            state.StateImage.sprite = new Sprite("Locked");
+            string[] worlds = { "MFD", "DFC", "KLD", "SZJL" };
+            for (int i = 0; i < worlds.Length; i++)
+                Btn(worlds[i], main.transform, -450 + i * 300, 0, state, "LoadGame", worlds[i]);
+
+            MusicCfgUI cfg = Obj("MusicCfg", c).AddComponent<MusicCfgUI>();
+            Btn("BtnSound", main.transform, 560, 300, cfg, "ShowSoundUI", true);
+            cfg.MusicUI = Obj("MusicUI", cfg.transform, 0, 0, 700, 500, false);
+            cfg.MusicGroup = (RectTransform)Obj("MusicGroup", cfg.MusicUI.transform, 0, 0, 600, 400).transform;
+            cfg.btnReturn = (RectTransform)Btn("BtnSoundClose", cfg.MusicGroup, 280, 180, cfg, "ShowSoundUI", false).transform;
+            cfg.TipText = Label("TipText", cfg.MusicGroup, 0, 150);
+            GameObject music = Btn("BtnMusic", cfg.MusicGroup, -120, 0, cfg, "SetPlayMode", 1);
+            cfg.MusicText = Label("MusicText", music.transform, 0, -70, "", 160, 40);
+            cfg.MusicImg = Obj("MusicImg", music.transform, 0, 0, 160, 80).AddComponent<Image>();
+            cfg.MusicImg.sprite = new Sprite("Off");
+            GameObject sound = Btn("BtnSoundFx", cfg.MusicGroup, 120, 0, cfg, "SetPlayMode", 2);
+            cfg.SoundText = Label("SoundText", sound.transform, 0, -70, "", 160, 40);
+            cfg.SoundImg = Obj("SoundImg", sound.transform, 0, 0, 160, 80).AddComponent<Image>();
+            cfg.SoundImg.sprite = new Sprite("Off");
         }
 
         /// One profile of the list: pressing it chooses it, its delete button deletes it.
