@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,6 +16,7 @@ namespace LoveMath.Player
             try
             {
                 Resources.Register("Prefabs/Gameing/User", UserPrefab());
+                Resources.Register("Prefabs/Gameing/ImgComBox1", ImgCBoxPrefab());
             }
             finally { Engine.Loading = false; }
         }
@@ -26,6 +28,7 @@ namespace LoveMath.Player
                 case "Start": StartScene(); return true;
                 case "User": UserScene(); return true;
                 case "main": MainScene(); return true;
+                case "GameScore": GameScoreScene(); return true;
                 default: return false;
             }
         }
@@ -142,6 +145,147 @@ namespace LoveMath.Player
             cfg.SoundText = Label("SoundText", sound.transform, 0, -70, "", 160, 40);
             cfg.SoundImg = Obj("SoundImg", sound.transform, 0, 0, 160, 80).AddComponent<Image>();
             cfg.SoundImg.sprite = new Sprite("Off");
+        }
+
+        static readonly string[] GameNames = System.Enum.GetNames(typeof(enum_GameItem));
+
+        static Sprite[] Sprites(params string[] names)
+        {
+            return System.Array.ConvertAll(names, n => new Sprite(n));
+        }
+
+        static Image Picture(string name, Transform parent, float x = 0, float y = 0, float w = 100, float h = 100, bool active = true)
+        {
+            Image img = Obj(name, parent, x, y, w, h, active).AddComponent<Image>();
+            img.sprite = new Sprite(name);
+            return img;
+        }
+
+        /// The right or wrong tip of a game or the lottery: an animated picture.
+        static ScoreTip Tip(Transform parent, string name)
+        {
+            ScoreTip tip = Obj(name, parent, 0, 0, 300, 300).AddComponent<ScoreTip>();
+            tip.ScoreRect = (RectTransform)tip.transform;
+            tip.MoveObj = tip.gameObject.AddComponent<MoveAuto>();
+            tip.PlayAimator = Picture("TipPicture", tip.transform).gameObject.AddComponent<PlayAimation>();
+            tip.PlayAimator.Img = tip.PlayAimator.GetComponent<Image>();
+            tip.PlayAimator.Img.enabled = false;
+            tip.PlayAimator.DeltaTime = 0.2f;
+            tip.PlayAimator.EndShow = true;
+            tip.RightPic = Sprites("Right1", "Right2");
+            tip.WrongPic = Sprites("Wrong1", "Wrong2");
+            tip.CorrectSound = "Right";
+            tip.ErrSound = "Wrong";
+            return tip;
+        }
+
+        /// A world's three games, their achievements, the other worlds, the marker and the lottery.
+        static void GameScoreScene()
+        {
+            Transform c = Canvas().transform;
+            ScoreInfo info = c.gameObject.AddComponent<ScoreInfo>();
+            info.GameIco = Sprites(GameNames);
+            info.BackGround = Picture("BackGround", c).rectTransform;
+            info.TopL = Obj("TopL", c, 0, 0, 128, 118).transform as RectTransform;
+            info.TopM = Obj("TopM", c).transform as RectTransform;
+            info.TopR = Obj("TopR", c, 0, 0, 128, 118).transform as RectTransform;
+            info.HomeRect = (RectTransform)Btn("Home", c, 0, 0, info, "Home").transform;
+            info.UserRect = (RectTransform)Obj("UserRect", c).transform;
+            info.UserText = Label("UserText", info.UserRect, 0, 0);
+            info.ScoreBack = Picture("ScoreBack", c).rectTransform;
+
+            info.GameType = Obj("GameType", c);
+            info.GameTypeRect = (RectTransform)info.GameType.transform;
+            GameTypeInfo types = info.GameType.AddComponent<GameTypeInfo>();
+            types.ScoreInfoX = info;
+            info.GameTypeInfoX = types;
+            types.CurBackground = Picture("CurBackground", info.GameTypeRect).rectTransform;
+            string[] worlds = { "MFD", "DFC", "KLD", "SZJL" };
+            types.Game = System.Array.ConvertAll(worlds, w => (RectTransform)Btn(w, info.GameTypeRect, 0, 0, types, "ShowGame", w).transform);
+
+            GameObject box = Obj("GameItemBox", c);
+            info.GameItemBoxRect = (RectTransform)box.transform;
+            GameItemBox items = info.GameItemBoxs = box.AddComponent<GameItemBox>();
+            items.Items = new RectTransform[3];
+            items.Icons = new Image[3];
+            items.Grades = new Text[3];
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject item = Btn("Game" + (i + 1), box.transform, 0, 0, items, "SelectItem", i);
+                items.Items[i] = (RectTransform)item.transform;
+                items.Icons[i] = item.GetComponent<Image>();
+                items.Grades[i] = Label("Grade", item.transform, 0, -60, "", 100, 40);
+            }
+
+            GameObject scoreBox = Obj("GameScoreBox", c);
+            info.GameScoreBox = (RectTransform)scoreBox.transform;
+            GameScoreBox achs = items.ScoreBox = scoreBox.AddComponent<GameScoreBox>();
+            achs.AchListBox = (RectTransform)Obj("AchListBox", scoreBox.transform).transform;
+            achs.AchBoxMove = achs.AchListBox.gameObject.AddComponent<MoveAuto>();
+            achs.AchBoxMove.EndShow = true;
+            achs.AchSound = "Ach";
+            GameObject ach = Obj("AchItem", c, 0, 0, 900, 180, false);
+            AchItemUI achUI = ach.AddComponent<AchItemUI>();
+            achUI.AchRect = (RectTransform)ach.transform;
+            achUI.NameText = Label("AchName", ach.transform, -150, 0);
+            achUI.ProgressText = Label("AchProgress", ach.transform, 300, 0, "", 150, 60);
+            achUI.ScaleControl = ach.AddComponent<ScaleAuto>();
+            achs.AchItem = info.AchItem = ach;
+            info.GameItem = box;
+
+            info.AnimationObj = Picture("Marker", c).rectTransform;
+            info.AnimationPlay = info.AnimationObj.gameObject.AddComponent<PlayAimation>();
+            info.AnimationPlay.Img = info.AnimationObj.GetComponent<Image>();
+            info.AnimationPlay.Sprites = Sprites("Marker1", "Marker2");
+            info.AnimationPlay.Replay = true;
+            info.AnimationMove = info.AnimationObj.gameObject.AddComponent<MoveAuto>();
+
+            Lottery lottery = info.lottery = Obj("Lottery", c, 0, 0, 600, 600).AddComponent<Lottery>();
+            lottery.Turntable = Picture("Turntable", lottery.transform, 0, 0, 600, 600).rectTransform;
+            lottery.ItemParent = lottery.Turntable;
+            lottery.Arrow = Picture("Arrow", lottery.transform, 0, 0, 60, 300).rectTransform;
+            lottery.nullSprite = new Sprite("Empty");
+            lottery.LotterySprite = lottery.gameObject.AddComponent<GameSprites>();
+            lottery.LotterySprite.GameSpriteList = Sprites(GameNames.Take(12).ToArray());
+            lottery.TipInfo = Tip(lottery.transform, "LotteryTip");
+            lottery.WinSound = "Win";
+            lottery.LostSound = "Lost";
+        }
+
+        /// The picture box of the games (ImgCBox): up to five pictures, a number, a caption, a 2D body.
+        static GameObject ImgCBoxPrefab()
+        {
+            GameObject root = Obj("ImgComBox1", null, 0, 0, BaseItem.ItemSize, BaseItem.ItemSize, false);
+            ImgCBox box = root.AddComponent<ImgCBox>();
+            box.Trans = (RectTransform)root.transform;
+            box.BackGround = Picture("BackGround", root.transform, 0, 0, BaseItem.ItemSize, BaseItem.ItemSize);
+            box.Body2D = root.AddComponent<Rigidbody2D>();
+            box.Circle2D = root.AddComponent<CircleCollider2D>();
+            box.Circle2D.radius = BaseItem.ItemSize / 2;
+            box.MoveControl = root.AddComponent<MoveAuto>();
+            box.SoundControl = root.AddComponent<SoundAuto>();
+            box.ScaleControl = root.AddComponent<ScaleAuto>();
+            box.TurnControl = root.AddComponent<TurnAuto>();
+            Image[] pictures = new Image[5];
+            for (int i = 0; i < 5; i++) pictures[i] = Picture("Item" + (i + 1), root.transform);
+            box.Item1 = pictures[0]; box.Item1Trans = pictures[0].rectTransform;
+            box.Item2 = pictures[1]; box.Item2Trans = pictures[1].rectTransform;
+            box.Item3 = pictures[2]; box.Item3Trans = pictures[2].rectTransform;
+            box.Item4 = pictures[3]; box.Item4Trans = pictures[3].rectTransform;
+            box.Item5 = pictures[4]; box.Item5Trans = pictures[4].rectTransform;
+            box.CaptionItem = Label("Caption", root.transform, 0, -100, "", 200, 50);
+            box.CaptionTrans = box.CaptionItem.rectTransform;
+            box.SelectImg = Picture("SelectImg", root.transform, 0, 0, BaseItem.ItemSize, BaseItem.ItemSize);
+            box.SelectTrans = box.SelectImg.rectTransform;
+            box.NumObj = Obj("Num", root.transform);
+            box.Num = box.NumObj.AddComponent<NumItem>();
+            box.Num.NumImg = new[] { Picture("Digit1", box.NumObj.transform), Picture("Digit2", box.NumObj.transform) };
+            box.Num.NumRect = System.Array.ConvertAll(box.Num.NumImg, i => i.rectTransform);
+            box.Num.NumW = box.NumObj.AddComponent<GameSprites>();
+            box.Num.NumW.GameSpriteList = Sprites("0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
+            box.Num.NumB = Obj("NumB", box.NumObj.transform).AddComponent<GameSprites>();
+            box.Num.NumB.GameSpriteList = Sprites("0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
+            return root;
         }
 
         /// One profile of the list: pressing it chooses it, its delete button deletes it.

@@ -11,6 +11,7 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material;
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
     public class Image : Graphic

@@ -1,0 +1,98 @@
+using System.Collections;
+using System.IO;
+using LoveMath.Player;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("game")]
+public class GameScoreTests
+{
+    public GameScoreTests()
+    {
+        Game.Boot();
+        if (Global.instance.GetUser("Finn") == null) Game.NewProfile("Finn");
+        Game.Open("User");
+        Game.Run("press Finn");
+        Host.Frames(2);
+    }
+
+    static string[] Icons()
+    {
+        GameItemBox box = Game.Find<GameItemBox>("GameItemBox");
+        return System.Array.ConvertAll(box.Icons, i => i.sprite.name);
+    }
+
+    [Fact]
+    public void AChosenWorldShowsItsThreeGamesInTheRandomOrderAndEntersTheFirst()
+    {
+        Game.Run("press DFC");
+        Assert.Equal("GameScore", Engine.CurrentScene);
+        string[] games = { "DfcQQB", "DfcMTT", "DfcTLQ" };
+        int[] order = Global.instance.Gameinfo.GameSort;
+        Assert.Equal(new[] { games[order[0]], games[order[1]], games[order[2]] }, Icons());
+        Assert.Equal("1", Game.Find<GameItemBox>("GameItemBox").Grades[0].text);
+        Game.Run("wait 4");
+        Assert.Equal(games[order[0]], Engine.CurrentScene);
+    }
+
+    [Fact]
+    public void WhileNotPlayingAnotherWorldAndAGamesAchievementsAreShown()
+    {
+        Global.instance.IsPlaying = false;
+        Global.instance.Gameinfo.RefreshGame();
+        Game.Open("GameScore");
+        Game.Run("press SZJL");
+        Assert.Equal(enum_Game.SZJL, Global.instance.CurGame);
+        Assert.All(Icons(), name => Assert.StartsWith("Szjl", name));
+        Game.Run("press Game1");
+        string first = Icons()[0];
+        int count = Global.instance.CurUser.GetAchievementItems((enum_GameItem)System.Enum.Parse(typeof(enum_GameItem), first)).Length;
+        Assert.Equal(count, Engine.Live().FindAll(b => b is AchItemUI).Count);
+        Game.Run("press Home");
+        Assert.Equal("main", Engine.CurrentScene);
+    }
+
+    [Fact]
+    public void AfterAGameItsAchievementsShowWithTheNewOnesHighlighted()
+    {
+        Game.Run("press MFD");
+        Global.instance.CurGameItem = enum_GameItem.MfdJM;
+        AchievementItem ach = Global.instance.Sysinfo.Gamejm.AchInfo[0];
+        AchievementItem done = Global.instance.SetUserAchievementItem(enum_GameItem.MfdJM, ach, true);
+        Global.instance.Achtable = new Hashtable { { done.AcID, done.AcSuccess } };
+        Global.instance.Gameinfo.CurGameIndex = 1;
+        Game.Open("GameScore");
+        AchItemUI row = (AchItemUI)Engine.Live().Find(b => b is AchItemUI a && a.ID == done.AcID);
+        Assert.Equal("1/3", row.ProgressText.text);
+        Host.Frames(3);
+        Assert.NotEqual(Vector3.one, row.AchRect.localScale);
+    }
+
+    [Fact]
+    public void TheLotteryAfterTheThirdGameWinsAPrizeByStars()
+    {
+        Game.Run("press KLD");
+        foreach (enum_GameItem g in new[] { enum_GameItem.KldKLXW, enum_GameItem.KldZMC, enum_GameItem.KldFP })
+            Global.instance.CurUser.GetGrade(g).Start = 3;
+        Global.instance.Gameinfo.CurGameIndex = 3;
+        Game.Open("GameScore");
+        Game.Run("wait 12");
+        Goods[] prizes = Global.instance.CurUser.GetGoods("");
+        Assert.NotNull(prizes);
+        Assert.Equal(prizes[prizes.Length - 1].Name, Engine.CurrentScene);
+        Assert.Contains(prizes[prizes.Length - 1].Name, File.ReadAllText(Path.Combine(Game.Data, "files", "Finn", "UserInfo.xml")));
+    }
+
+    [Fact]
+    public void TheLotteryWithoutStarsIsLostAndReturnsToMain()
+    {
+        Game.Run("press SZJL");
+        foreach (enum_GameItem g in new[] { enum_GameItem.SzjlSZJJF, enum_GameItem.SzjlSZTK, enum_GameItem.SzjlSZZH })
+            Global.instance.CurUser.GetGrade(g).Start = 0;
+        Global.instance.Gameinfo.CurGameIndex = 3;
+        Game.Open("GameScore");
+        Game.Run("wait 12");
+        Assert.Equal("main", Engine.CurrentScene);
+    }
+}
