@@ -39,6 +39,14 @@ public static class Game
         return false;
     }
 
+    /// The twelve games' configuration tables.
+    public static GameBaseInfo[] Tables()
+    {
+        SysInfo info = Global.instance.Sysinfo;
+        return new GameBaseInfo[] { info.Gamejm, info.Gamedbc, info.Gamexhc, info.Gameklxw, info.Gamezmc, info.Gamefp,
+            info.Gameqqb, info.Gamemtt, info.Gametlq, info.Gameszjjf, info.Gameszzh, info.Gamesztk };
+    }
+
     /// Types the answer of the parents' question and submits it.
     public static void Answer(bool right)
     {

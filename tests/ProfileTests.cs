@@ -13,9 +13,7 @@ public class ProfileTests
     public void StartReadsEveryTableAndBothLanguagePacks()
     {
         SysInfo info = Global.instance.Sysinfo;
-        GameBaseInfo[] games = { info.Gamejm, info.Gamedbc, info.Gamexhc, info.Gameklxw, info.Gamezmc, info.Gamefp,
-            info.Gameqqb, info.Gamemtt, info.Gametlq, info.Gameszjjf, info.Gameszzh, info.Gamesztk };
-        foreach (GameBaseInfo game in games)
+        foreach (GameBaseInfo game in Game.Tables())
         {
             Assert.Equal(8, game.MaxGrade());
             Assert.NotNull(game.GetGrade(1));

@@ -36,10 +36,7 @@ public class RuleTests
     [Fact]
     public void EveryGradeOfEveryTableMakesARoundWithAKnownAchievement()
     {
-        SysInfo info = Global.instance.Sysinfo;
-        GameBaseInfo[] games = { info.Gamejm, info.Gamedbc, info.Gamexhc, info.Gameklxw, info.Gamezmc, info.Gamefp,
-            info.Gameqqb, info.Gamemtt, info.Gametlq, info.Gameszjjf, info.Gameszzh, info.Gamesztk };
-        foreach (GameBaseInfo game in games)
+        foreach (GameBaseInfo game in Game.Tables())
             for (int g = 1; g <= 8; g++)
                 for (int round = 0; round < 5; round++)
                 {

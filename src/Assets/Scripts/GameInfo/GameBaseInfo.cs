@@ -48,6 +48,40 @@ public class GameBaseInfo
     }
 
     /// <summary>
+    /// 解析难度等级表：第一行写入各列组的取值数组，其后每行一个等级；每个列组是位置、长度、取值数组与概率字段
+    /// </summary>
+    protected void ParseGrades<T>(string txt, enum_GameItem e, params (int pos, int len, string[] values, Action<T, float[]> setGL)[] columns) where T : Grade, new()
+    {
+        if (string.IsNullOrEmpty(txt))
+            return;
+        string[] aryRecord = Regex.Split(txt.Trim(), "\r\n");
+        string[] aryRow = Regex.Split(aryRecord[0], "\t");
+        foreach (var column in columns)
+        {
+            for (int i = 0; i < column.len; i++)
+            {
+                column.values[i] = aryRow[column.pos + i].Trim();
+            }
+        }
+        T[] grades = new T[aryRecord.Length - 1];
+        for (int i = 1, count = aryRecord.Length; i < count; i++)
+        {
+            aryRow = Regex.Split(aryRecord[i], "\t");
+            T grade = new T();
+            grade.GradeType = e;
+            grade.CurGrade = Convert.ToInt32(aryRow[0]);
+            foreach (var column in columns)
+            {
+                string[] aryNew = new string[column.len];
+                Array.Copy(aryRow, column.pos, aryNew, 0, column.len);
+                column.setGL(grade, CopyS2F(aryNew));
+            }
+            grades[i - 1] = grade;
+        }
+        this.GradeInfo = grades;
+    }
+
+    /// <summary>
     /// 概率字符串转为数字
     /// </summary>
     public float[] CopyS2F(string[] ary)
