@@ -165,7 +165,7 @@ namespace LoveMath.Player
                 {
                     if (c is Text t) sb.Append(" text=\"").Append(t.text).Append('"');
                     else if (c is InputField f) sb.Append(" input=\"").Append(f.text).Append('"');
-                    else if (c is Image i && i.enabled) sb.Append(" sprite=").Append(i.sprite == null ? "-" : i.sprite.name);
+                    else if (c is Image i && i.enabled) sb.Append(" sprite=").Append(i.sprite == null ? "-" : i.sprite.name).Append(i.material == null ? "" : " material=" + i.material.name);
                     else if (c is Image) sb.Append(" (image hidden)");
                     else if (c is Button) sb.Append(" [button]");
                     else if (c is AudioSource a) sb.AppendFormat(" audio={0} {1}{2}", a.clip == null ? "-" : a.clip.name, a.isPlaying ? "playing" : "stopped", a.mute ? " muted" : "");

@@ -29,6 +29,7 @@ namespace LoveMath.Player
                 case "User": UserScene(); return true;
                 case "main": MainScene(); return true;
                 case "GameScore": GameScoreScene(); return true;
+                case "MfdJM": MfdJMScene(); return true;
                 default: return false;
             }
         }
@@ -278,14 +279,21 @@ namespace LoveMath.Player
             box.SelectImg = Picture("SelectImg", root.transform, 0, 0, BaseItem.ItemSize, BaseItem.ItemSize);
             box.SelectTrans = box.SelectImg.rectTransform;
             box.NumObj = Obj("Num", root.transform);
-            box.Num = box.NumObj.AddComponent<NumItem>();
-            box.Num.NumImg = new[] { Picture("Digit1", box.NumObj.transform), Picture("Digit2", box.NumObj.transform) };
-            box.Num.NumRect = System.Array.ConvertAll(box.Num.NumImg, i => i.rectTransform);
-            box.Num.NumW = box.NumObj.AddComponent<GameSprites>();
-            box.Num.NumW.GameSpriteList = Sprites("0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
-            box.Num.NumB = Obj("NumB", box.NumObj.transform).AddComponent<GameSprites>();
-            box.Num.NumB.GameSpriteList = Sprites("0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
+            box.Num = Digits(box.NumObj);
             return root;
+        }
+
+        /// A number of up to two digit pictures, white and black digit sprites named "0" to "9".
+        static NumItem Digits(GameObject obj)
+        {
+            NumItem num = obj.AddComponent<NumItem>();
+            num.NumImg = new[] { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform) };
+            num.NumRect = System.Array.ConvertAll(num.NumImg, i => i.rectTransform);
+            num.NumW = obj.AddComponent<GameSprites>();
+            num.NumW.GameSpriteList = Sprites("0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
+            num.NumB = Obj("NumB", obj.transform).AddComponent<GameSprites>();
+            num.NumB.GameSpriteList = num.NumW.GameSpriteList;
+            return num;
         }
 
         /// One profile of the list: pressing it chooses it, its delete button deletes it.

@@ -39,6 +39,43 @@ public static class Game
         return false;
     }
 
+    /// A mini-game opened for a new child (grade 1 everywhere), waited for up to its first question.
+    public static void Play(string scene, string child)
+    {
+        Boot();
+        NewProfile(child);
+        Open("User");
+        Run("press " + child);
+        Open(scene);
+        Run("wait 2");
+    }
+
+    /// Runs frames until the condition holds (at most the given game seconds).
+    public static void Until(Func<bool> done, float seconds = 30)
+    {
+        for (int i = 0; i < seconds / Time.deltaTime && !done(); i++) Host.Frames(1);
+        Assert.True(done());
+    }
+
+    /// A finger put down on the object and lifted.
+    public static void Tap(Component c)
+    {
+        Vector2 p = Engine.ScreenPoint(c.transform);
+        Run(FormattableString.Invariant($"tap {p.x} {p.y}"));
+    }
+
+    /// The profile's saved progress of the achievement that a round counts toward.
+    public static AchievementItem Saved(AchievementItem round)
+    {
+        return Global.instance.GetUserAchievementItem(round.AcType, round.AcJS, round.AcSF);
+    }
+
+    /// Whether the tip plays the right (or the wrong) pictures.
+    public static bool Tipped(ShowObjInGrid show, bool right)
+    {
+        return show.Tip.PlayAimator.Sprites == (right ? show.Tip.RightPic : show.Tip.WrongPic);
+    }
+
     /// The twelve games' configuration tables.
     public static GameBaseInfo[] Tables()
     {

@@ -1,0 +1,94 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace LoveMath.Player
+{
+    /// The mini-games' scenes: what each Show and Make script reads, as the editor would have wired it.
+    public static partial class Scenes
+    {
+        /// What Unity's serializer does for a component: it makes the objects of its fields whose type is
+        /// one of the game's [Serializable] classes, and theirs.
+        static T Serialized<T>(T o)
+        {
+            foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                Type t = f.FieldType;
+                if (f.IsNotSerialized || t.Assembly != typeof(ShowObjInGrid).Assembly || !t.IsClass || t.IsAbstract
+                    || !t.IsDefined(typeof(SerializableAttribute), false) || f.GetValue(o) != null) continue;
+                f.SetValue(o, Serialized(Activator.CreateInstance(t)));
+            }
+            return o;
+        }
+
+        static RectTransform Rect(string name, Transform parent, float x, float y, float w, float h, bool active = true)
+        {
+            return (RectTransform)Obj(name, parent, x, y, w, h, active).transform;
+        }
+
+        static GameSprites SpriteList(GameObject obj, params string[] names)
+        {
+            GameSprites list = obj.AddComponent<GameSprites>();
+            list.GameSpriteList = Sprites(names);
+            return list;
+        }
+
+        /// What every mini-game scene holds: its Show script on the canvas, the return button, the tip,
+        /// the score window with its three stars, the demonstrating hand and the pictures to count.
+        static T GameScene<T>(out Transform c) where T : ShowObjInGrid, new()
+        {
+            c = Canvas().transform;
+            T show = Serialized(c.gameObject.AddComponent<T>());
+            show.TopParent = show.SourceParent = (RectTransform)c;
+            show.GameSpriteX = SpriteList(c.gameObject, "Cat", "Fish", "Bird", "Apple", "Ball");
+            show.ReturnRect = (RectTransform)Btn("Return", c, 0, 0, show, "Return").transform;
+            show.Tip = Tip(c, "Tip");
+            show.TipRect = show.Tip.ScoreRect;
+            show.ScoreObj = Obj("Score", c, 0, 0, 600, 300, false);
+            show.ScoreRect = (RectTransform)show.ScoreObj.transform;
+            ScoreStar stars = show.ScoreStar = Serialized(show.ScoreObj.AddComponent<ScoreStar>());
+            stars.Stars = new[] { stars.Star1 = Picture("Star1", show.ScoreRect, -150), stars.Star2 = Picture("Star2", show.ScoreRect), stars.Star3 = Picture("Star3", show.ScoreRect, 150) };
+            stars.SilhouetteMat = new Material("Silhouette");
+            stars.Sound = "Stars";
+            HandTest hand = show.Hand = Obj("Hand", c, 0, 0, 120, 120, false).AddComponent<HandTest>();
+            hand.RectT = (RectTransform)hand.transform;
+            hand.MoveHand = hand.gameObject.AddComponent<MoveAuto>();
+            hand.HandImg = hand.gameObject.AddComponent<Image>();
+            hand.HandImg.sprite = new Sprite("Hand");
+            hand.TouchImg = Picture("Touch", hand.transform, 0, 0, 60, 60);
+            hand.SetType = 1;
+            hand.MoveSpeed = 0.05f;
+            hand.EndShow = true;
+            hand.Uniform = true;
+            hand.DelayTime = 0.5f;
+            return show;
+        }
+
+        /// MfdJM: count what falls into the boxes, choose the number among the answers below.
+        static void MfdJMScene()
+        {
+            ShowJM show = GameScene<ShowJM>(out Transform c);
+            MakeJM ui = show.DrawUI;
+            ui.Box = Rect("Box", c, 0, 0, Screen.width, Screen.height);
+            ui.ItemParent = ui.Box;
+            ui.Box3 = Rect("Box3", ui.Box, 0, 90, 840, 420, false);
+            ui.Box1 = Rect("Box1", ui.Box, -230, 90, 400, 420, false);
+            ui.Box2 = Rect("Box2", ui.Box, 230, 90, 400, 420, false);
+            ui.Add = Picture("Add", ui.Box, 0, 90, 60, 60, false).gameObject;
+            ui.Subtract = Picture("Subtract", ui.Box, 0, 90, 60, 60, false).gameObject;
+            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -250, 1000, 180);
+            ui.BtnSprite = new Sprite("AnswerBack");
+            ui.BtnSelectSprite = new Sprite("AnswerSelect");
+            ui.ResultSprites = SpriteList(ui.Box.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+            ui.DropDownSound = "Drop";
+            ui.deltaTime = 0.05f;
+            ui.deltaSpeed = 0.05f;
+            ui.Props.TargetCount = 20;
+            ui.Props.ResultCount = 5;
+            show.ResultTextRect = Rect("ResultText", c, 0, 0, 200, 120);
+            show.ResultObj = Obj("ResultObj", show.ResultTextRect, 0, 0, 200, 120, false);
+            show.NumResult = Digits(show.ResultObj);
+        }
+    }
+}
