@@ -90,5 +90,37 @@ namespace LoveMath.Player
             show.ResultObj = Obj("ResultObj", show.ResultTextRect, 0, 0, 200, 120, false);
             show.NumResult = Digits(show.ResultObj);
         }
+        /// MfdXHC: a dragon of numbered cars passes; drag the numbers into its empty cars.
+        static void MfdXHCScene()
+        {
+            ShowXHC show = GameScene<ShowXHC>(out Transform c);
+            show.DragonInSound = "DragonIn";
+            MakeXHC ui = show.DrawUI;
+            ui.TopParent = ui.SourceParent = (RectTransform)c;
+            ui.RectBox = Rect("RectBox", c, 0, -72, Screen.width, 260);
+            ui.TargetBox = Rect("TargetBox", c, 0, 220, 800, 200, false);
+            ui.SourceBox = Rect("SourceBox", c, 0, 500, 200, 200);
+            ui.ResultValue = Obj("ResultValue", c, active: false).AddComponent<ImgCBox>();
+            ui.Props.TargetGridRow = 1;
+            ui.Props.TargetCount = 4;
+            ui.Props.ResultCount = 9;
+            ui.DragonRect = Rect("Dragon", c, 0, 0, Screen.width, 400);
+            Dragon dragon = ui.DragonObj = ui.DragonRect.gameObject.AddComponent<Dragon>();
+            dragon.BodyLen = 5;
+            dragon.BodyW = 130;
+            dragon.BodyH = 180;
+            dragon.HeadW = dragon.TailW = 100;
+            dragon.HeadH = dragon.TailH = 200;
+            dragon.BodyObj = Obj("Body", ui.DragonRect, 0, 0, Screen.width, 200);
+            dragon.BodyTrans = (RectTransform)dragon.BodyObj.transform;
+            dragon.BMove = dragon.BodyObj.AddComponent<MoveAuto>();
+            dragon.BMove.EndShow = true;
+            dragon.HeadSprite = new Sprite("DragonHead");
+            dragon.BodySprite = new Sprite("DragonBody");
+            dragon.TailSprite = new Sprite("DragonTail");
+            dragon.BodyNumKQSprite = new Sprite("EmptyCar");
+            dragon.BodyNumGDSprite = new Sprite("NumberCar");
+            dragon.BodyNumCurSprite = new Sprite("CountedCar");
+        }
     }
 }

@@ -30,6 +30,7 @@ namespace LoveMath.Player
                 case "main": MainScene(); return true;
                 case "GameScore": GameScoreScene(); return true;
                 case "MfdJM": MfdJMScene(); return true;
+                case "MfdXHC": MfdXHCScene(); return true;
                 default: return false;
             }
         }

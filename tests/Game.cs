@@ -64,6 +64,13 @@ public static class Game
         Run(FormattableString.Invariant($"tap {p.x} {p.y}"));
     }
 
+    /// A finger put down on one object, moved onto the other and lifted.
+    public static void Drag(Component from, Component to)
+    {
+        Vector2 a = Engine.ScreenPoint(from.transform), b = Engine.ScreenPoint(to.transform);
+        Run(FormattableString.Invariant($"drag {a.x} {a.y} {b.x} {b.y}"));
+    }
+
     /// The profile's saved progress of the achievement that a round counts toward.
     public static AchievementItem Saved(AchievementItem round)
     {
