@@ -15,7 +15,7 @@ namespace LoveMath.Player
             foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 Type t = f.FieldType;
-                if (f.IsNotSerialized || t.Assembly != typeof(ShowObjInGrid).Assembly || !t.IsClass || t.IsAbstract
+                if (f.IsDefined(typeof(NonSerializedAttribute)) || t.Assembly != typeof(ShowObjInGrid).Assembly || !t.IsClass || t.IsAbstract
                     || !t.IsDefined(typeof(SerializableAttribute), false) || f.GetValue(o) != null) continue;
                 f.SetValue(o, Serialized(Activator.CreateInstance(t)));
             }
@@ -121,6 +121,41 @@ namespace LoveMath.Player
             dragon.BodyNumKQSprite = new Sprite("EmptyCar");
             dragon.BodyNumGDSprite = new Sprite("NumberCar");
             dragon.BodyNumCurSprite = new Sprite("CountedCar");
+        }
+        /// MfdDBC: a boat docks; drag boxes of things into it until it holds the number shown, then OK.
+        static void MfdDBCScene()
+        {
+            ShowDBC show = GameScene<ShowDBC>(out Transform c);
+            show.BoatInSound = "BoatIn";
+            MakeDBC ui = show.DrawUI;
+            ui.ItemParent = c;
+            ui.BoatRect = Rect("Boat", c, 0, 0, 1000, 400);
+            Boat boat = ui.BoatObj = ui.BoatRect.gameObject.AddComponent<Boat>();
+            boat.BoatRect = ui.BoatRect;
+            boat.MoveObj = boat.gameObject.AddComponent<MoveAuto>();
+            boat.BoatTop = Picture("BoatTop", ui.BoatRect, 0, 0, 1024, 120).rectTransform;
+            boat.BoatMiddle = Picture("BoatMiddle", ui.BoatRect, 0, 0, 1024, 380).rectTransform;
+            boat.BoatBottom = Picture("BoatBottom", ui.BoatRect, 0, 0, 1024, 200).rectTransform;
+            ui.RectBox = Rect("RectBox", ui.BoatRect, 0, 0, 1000, 400);
+            ui.ResultBox = Rect("ResultBox", ui.BoatRect, 0, 0, 750, 300, false);
+            ui.ResultBox1 = Rect("ResultBox1", ui.BoatRect, -260, 0, 500, 200, false);
+            ui.ResultBox2 = Rect("ResultBox2", ui.BoatRect, 260, 0, 500, 200, false);
+            ui.BoatRsult = Rect("BoatResult", ui.BoatRect, 0, 0, 1000, 400);
+            ui.BoatTarget = Rect("BoatTarget", ui.BoatRect, 0, 0, 1000, 400);
+            ui.TargetBox = Rect("TargetBox", c, 0, -250, 1100, 200);
+            ui.SourceBox = Rect("SourceBox", c, -800, -250, 200, 200);
+            ui.BoxBack = Sprites("Box1", "Box2", "Box3");
+            ui.Props.TargetGridRow = 1;
+            ui.Props.TargetGridCol = 5;
+            ui.Props.TargetCount = 30;
+            ui.Props.ResultCount = 20;
+            show.ResultMsgRect = Rect("ResultMsg", c, 0, 0, 300, 200, false);
+            ui.ResultNum = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Gameing/ImgComBox1")).GetComponent<ImgCBox>();
+            ui.ResultNum.name = "ResultNum";
+            ui.ResultNum.gameObject.SetActive(true);
+            ui.ResultNum.Trans.SetParent(show.ResultMsgRect, false);
+            ui.ResultNum.ShowMode = enum_ImageMode.OnlyText;
+            Btn("BtnOK", show.ResultMsgRect, 0, -80, show, "Submit");
         }
     }
 }

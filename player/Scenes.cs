@@ -31,6 +31,7 @@ namespace LoveMath.Player
                 case "GameScore": GameScoreScene(); return true;
                 case "MfdJM": MfdJMScene(); return true;
                 case "MfdXHC": MfdXHCScene(); return true;
+                case "MfdDBC": MfdDBCScene(); return true;
                 default: return false;
             }
         }

@@ -381,7 +381,7 @@ public class MakeDBC : MakeObjInGrid
     }
 
     [System.Obsolete]
-    public override void RandomTargetOld(int percount)
+    public void RandomTargetOld(int percount)
     {
         percount = this.Props.TargetGridRow * this.Props.TargetGridCol + this._ExistCount;
         this.RestTaget();
@@ -810,6 +810,45 @@ public class MakeDBC : MakeObjInGrid
         {
             Debug.LogError(ex.Message);
             return -1;
+        }
+    }
+
+    /// <summary>
+    /// 放下物件：放进船里（1，移到 newPos 占的格子）、回到原位（0），或从船里拿回目标栏（-1，已放好）
+    /// </summary>
+    public void ChangeResult(ImgCBox item, Vector3 pos, out Vector3 newPos, out int moveType)
+    {
+        newPos = pos;
+        moveType = 0;
+        try
+        {
+            Vector3[] points;
+            if (CoordinateTool.IsInPolygons(_RectPolygons, pos))
+            {
+                if (ItemTool.GetNearPointInGrid(Props.ResultgridPoints, pos, Props.ResultScale.x, out newPos)
+                    && getResultNearPoint(_ResultTag, newPos, item.ItemCount, out points))
+                {
+                    newPos = (points[0] + points[points.Length - 1]) * 0.5f;
+                    item.BoxMode = enum_ImgCBoxMode.Expand;
+                    item.Trans.localScale = Props.ResultScale;
+                    if (item.MyTag.ToString() == string.Empty)
+                        addNewTarget(item, points[0]);
+                    else
+                        TargetMaker(item, points[0]);
+                    moveType = 1;
+                }
+            }
+            else if (item.MyTag.ToString() != string.Empty)
+            {
+                item.BoxMode = enum_ImgCBoxMode.Normal;
+                item.Trans.localScale = Props.TargetScale;
+                removeTaget(item);
+                moveType = -1;
+            }
+        }
+        catch (System.Exception ex)
+        {
+            Debug.LogError(ex.Message);
         }
     }
 }
