@@ -157,5 +157,87 @@ namespace LoveMath.Player
             ui.ResultNum.ShowMode = enum_ImageMode.OnlyText;
             Btn("BtnOK", show.ResultMsgRect, 0, -80, show, "Submit");
         }
+        /// A number that counts up by itself (NumAuto), its digit pictures and sprites.
+        static NumAuto Counter(string name, Transform parent)
+        {
+            GameObject obj = Obj(name, parent, 0, 0, 160, 100);
+            NumAuto num = obj.AddComponent<NumAuto>();
+            num.NumImg = new[] { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform) };
+            num.NumRect = Array.ConvertAll(num.NumImg, i => i.rectTransform);
+            foreach (Image digit in num.NumImg) digit.enabled = false;
+            num.NumW = num.NumB = SpriteList(obj, "0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
+            return num;
+        }
+
+        /// KldKLXW: groups of things go into the house (and some come out); choose how many are inside.
+        static void KldKLXWScene()
+        {
+            ShowKLXW show = GameScene<ShowKLXW>(out Transform c);
+            show.Redo = Btn("Redo", c, 540, 300, show, "ReDoit");
+            show.Redo.SetActive(false);
+            MakeKLXW ui = show.DrawUI;
+            ui.ItemParent = c;
+            ui.ResultBox = Rect("ResultBox", c, 0, -270, 1000, 160);
+            ui.HouseRect = Picture("House", c, 0, 0, 400, 300).rectTransform;
+            ui.HousePostion = Rect("Door", ui.HouseRect, 0, -90, 80, 120);
+            ui.HouseScale = ui.HouseRect.gameObject.AddComponent<ScaleAuto>();
+            ui.HouseMove = ui.HouseRect.gameObject.AddComponent<MoveAuto>();
+            ui.Props.TargetCount = 1;
+            ui.Props.ResultCount = 5;
+            show.DrawUI.ResultSprites = SpriteList(c.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+        }
+
+        /// KldZMC: things in two boxes drop into baskets that count them; choose how many in all (or how many more).
+        static void KldZMCScene()
+        {
+            ShowZMC show = GameScene<ShowZMC>(out Transform c);
+            show.Redo = Btn("Redo", c, 540, 300, show, "ReDoit");
+            show.Redo.SetActive(false);
+            MakeZMC ui = show.DrawUI;
+            ui.Box = Rect("Box", c, 0, 0, Screen.width, Screen.height);
+            ui.ItemParent = ui.Box;
+            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -270, 1000, 160);
+            ui.Box1 = Picture("Box1", ui.Box).rectTransform;
+            ui.Box1Scale = ui.Box1.gameObject.AddComponent<ScaleAuto>();
+            ui.Box2 = Picture("Box2", ui.Box).rectTransform;
+            ui.Box2Scale = ui.Box2.gameObject.AddComponent<ScaleAuto>();
+            ui.Basket1 = Picture("Basket1", ui.Box).rectTransform;
+            ui.Basket1Move = ui.Basket1.gameObject.AddComponent<MoveAuto>();
+            ui.Basket1Num = Counter("Basket1Num", ui.Basket1);
+            ui.Basket2 = Picture("Basket2", ui.Box).rectTransform;
+            ui.Basket2Move = ui.Basket2.gameObject.AddComponent<MoveAuto>();
+            ui.Basket2Num = Counter("Basket2Num", ui.Basket2);
+            ui.Addobj = Picture("Add", ui.Box, 0, 0, 80, 80, false).gameObject;
+            ui.AddScale = ui.Addobj.AddComponent<ScaleAuto>();
+            ui.Subobj = Picture("Subtract", ui.Box, 0, 0, 80, 80, false).gameObject;
+            ui.SubScale = ui.Subobj.AddComponent<ScaleAuto>();
+            ui.Props.TargetCount = 20;
+            ui.Props.ResultCount = 5;
+            ui.ResultSprites = SpriteList(ui.Box.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+        }
+
+        /// KldFP: things are shown in boxes that turn over and hide them; choose how many there were.
+        static void KldFPScene()
+        {
+            ShowFP show = GameScene<ShowFP>(out Transform c);
+            show.Redo = Btn("Redo", c, 540, 300, show, "ReDoit");
+            show.Redo.SetActive(false);
+            MakeFP ui = show.DrawUI;
+            ui.Box = Rect("Box", c, 0, 0, Screen.width, Screen.height);
+            ui.ItemParent = ui.Box;
+            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -270, 1000, 160);
+            ui.Box1 = Picture("Box1", ui.Box).rectTransform;
+            ui.Box1Rotation = ui.Box1.gameObject.AddComponent<RotationAuto>();
+            ui.Box1Move = ui.Box1.gameObject.AddComponent<MoveAuto>();
+            ui.Box2 = Picture("Box2", ui.Box).rectTransform;
+            ui.Box2Rotation = ui.Box2.gameObject.AddComponent<RotationAuto>();
+            ui.Box2Move = ui.Box2.gameObject.AddComponent<MoveAuto>();
+            ui.Box3 = Picture("Box3", ui.Box).rectTransform;
+            ui.Box3Rotation = ui.Box3.gameObject.AddComponent<RotationAuto>();
+            ui.Box3Move = ui.Box3.gameObject.AddComponent<MoveAuto>();
+            ui.Props.TargetCount = 30;
+            ui.Props.ResultCount = 5;
+            ui.ResultSprites = SpriteList(ui.Box.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+        }
     }
 }

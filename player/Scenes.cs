@@ -32,6 +32,9 @@ namespace LoveMath.Player
                 case "MfdJM": MfdJMScene(); return true;
                 case "MfdXHC": MfdXHCScene(); return true;
                 case "MfdDBC": MfdDBCScene(); return true;
+                case "KldKLXW": KldKLXWScene(); return true;
+                case "KldZMC": KldZMCScene(); return true;
+                case "KldFP": KldFPScene(); return true;
                 default: return false;
             }
         }

@@ -77,6 +77,14 @@ public static class Game
         return Global.instance.GetUserAchievementItem(round.AcType, round.AcJS, round.AcSF);
     }
 
+    /// The answer shown for the result (or, if not right, another one).
+    public static ImgCBox Choice(ShowObjInGrid show, int result, bool right)
+    {
+        foreach (ImgCBox item in show.MakeUI.TmpResultItem)
+            if ((item.ItemValue == result.ToString()) == right) return item;
+        return null;
+    }
+
     /// Whether the tip plays the right (or the wrong) pictures.
     public static bool Tipped(ShowObjInGrid show, bool right)
     {

@@ -18,9 +18,7 @@ public class MfdJMTests
 
     ImgCBox Answer(bool right)
     {
-        foreach (ImgCBox item in show.DrawUI.TmpResultItem)
-            if ((item.ItemValue == show.DrawUI.Result.ToString()) == right) return item;
-        return null;
+        return Game.Choice(show, show.DrawUI.Result, right);
     }
 
     [Fact]
