@@ -45,18 +45,18 @@ namespace LoveMath.Player
             show.ReturnRect = (RectTransform)Btn("Return", c, 0, 0, show, "Return").transform;
             show.Tip = Tip(c, "Tip");
             show.TipRect = show.Tip.ScoreRect;
-            show.ScoreObj = Obj("Score", c, 0, 0, 600, 300, false);
+            show.ScoreObj = Obj("Score", c, 0, 0, 900, 450, false);
             show.ScoreRect = (RectTransform)show.ScoreObj.transform;
             ScoreStar stars = show.ScoreStar = Serialized(show.ScoreObj.AddComponent<ScoreStar>());
-            stars.Stars = new[] { stars.Star1 = Picture("Star1", show.ScoreRect, -150), stars.Star2 = Picture("Star2", show.ScoreRect), stars.Star3 = Picture("Star3", show.ScoreRect, 150) };
+            stars.Stars = new[] { stars.Star1 = Picture("Star1", show.ScoreRect, -225), stars.Star2 = Picture("Star2", show.ScoreRect), stars.Star3 = Picture("Star3", show.ScoreRect, 225) };
             stars.SilhouetteMat = new Material("Silhouette");
             stars.Sound = "Stars";
-            HandTest hand = show.Hand = Obj("Hand", c, 0, 0, 120, 120, false).AddComponent<HandTest>();
+            HandTest hand = show.Hand = Obj("Hand", c, 0, 0, 180, 180, false).AddComponent<HandTest>();
             hand.RectT = (RectTransform)hand.transform;
             hand.MoveHand = hand.gameObject.AddComponent<MoveAuto>();
             hand.HandImg = hand.gameObject.AddComponent<Image>();
             hand.HandImg.sprite = new Sprite("Hand");
-            hand.TouchImg = Picture("Touch", hand.transform, 0, 0, 60, 60);
+            hand.TouchImg = Picture("Touch", hand.transform, 0, 0, 90, 90);
             hand.SetType = 1;
             hand.MoveSpeed = 0.05f;
             hand.EndShow = true;
@@ -70,14 +70,14 @@ namespace LoveMath.Player
         {
             ShowJM show = GameScene<ShowJM>(out Transform c);
             MakeJM ui = show.DrawUI;
-            ui.Box = Rect("Box", c, 0, 0, Screen.width, Screen.height);
+            ui.Box = Rect("Box", c, 0, 0, Design.x, Design.y);
             ui.ItemParent = ui.Box;
-            ui.Box3 = Rect("Box3", ui.Box, 0, 90, 840, 420, false);
-            ui.Box1 = Rect("Box1", ui.Box, -230, 90, 400, 420, false);
-            ui.Box2 = Rect("Box2", ui.Box, 230, 90, 400, 420, false);
-            ui.Add = Picture("Add", ui.Box, 0, 90, 60, 60, false).gameObject;
-            ui.Subtract = Picture("Subtract", ui.Box, 0, 90, 60, 60, false).gameObject;
-            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -250, 1000, 180);
+            ui.Box3 = Rect("Box3", ui.Box, 0, 135, 1260, 630, false);
+            ui.Box1 = Rect("Box1", ui.Box, -345, 135, 600, 630, false);
+            ui.Box2 = Rect("Box2", ui.Box, 345, 135, 600, 630, false);
+            ui.Add = Picture("Add", ui.Box, 0, 135, 90, 90, false).gameObject;
+            ui.Subtract = Picture("Subtract", ui.Box, 0, 135, 90, 90, false).gameObject;
+            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -375, 1500, 270);
             ui.BtnSprite = new Sprite("AnswerBack");
             ui.BtnSelectSprite = new Sprite("AnswerSelect");
             ui.ResultSprites = SpriteList(ui.Box.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
@@ -86,8 +86,8 @@ namespace LoveMath.Player
             ui.deltaSpeed = 0.05f;
             ui.Props.TargetCount = 20;
             ui.Props.ResultCount = 5;
-            show.ResultTextRect = Rect("ResultText", c, 0, 0, 200, 120);
-            show.ResultObj = Obj("ResultObj", show.ResultTextRect, 0, 0, 200, 120, false);
+            show.ResultTextRect = Rect("ResultText", c, 0, 0, 300, 180);
+            show.ResultObj = Obj("ResultObj", show.ResultTextRect, 0, 0, 300, 180, false);
             show.NumResult = Digits(show.ResultObj);
         }
         /// MfdXHC: a dragon of numbered cars passes; drag the numbers into its empty cars.
@@ -97,21 +97,21 @@ namespace LoveMath.Player
             show.DragonInSound = "DragonIn";
             MakeXHC ui = show.DrawUI;
             ui.TopParent = ui.SourceParent = (RectTransform)c;
-            ui.RectBox = Rect("RectBox", c, 0, -72, Screen.width, 260);
-            ui.TargetBox = Rect("TargetBox", c, 0, 220, 800, 200, false);
-            ui.SourceBox = Rect("SourceBox", c, 0, 500, 200, 200);
+            ui.RectBox = Rect("RectBox", c, 0, -108, Design.x, 390);
+            ui.TargetBox = Rect("TargetBox", c, 0, 330, 1200, 300, false);
+            ui.SourceBox = Rect("SourceBox", c, 0, 750, 300, 300);
             ui.ResultValue = Obj("ResultValue", c, active: false).AddComponent<ImgCBox>();
             ui.Props.TargetGridRow = 1;
             ui.Props.TargetCount = 4;
             ui.Props.ResultCount = 9;
-            ui.DragonRect = Rect("Dragon", c, 0, 0, Screen.width, 400);
+            ui.DragonRect = Rect("Dragon", c, 0, 0, Design.x, 600);
             Dragon dragon = ui.DragonObj = ui.DragonRect.gameObject.AddComponent<Dragon>();
             dragon.BodyLen = 5;
-            dragon.BodyW = 130;
-            dragon.BodyH = 180;
-            dragon.HeadW = dragon.TailW = 100;
-            dragon.HeadH = dragon.TailH = 200;
-            dragon.BodyObj = Obj("Body", ui.DragonRect, 0, 0, Screen.width, 200);
+            dragon.BodyW = 195;
+            dragon.BodyH = 270;
+            dragon.HeadW = dragon.TailW = 150;
+            dragon.HeadH = dragon.TailH = 300;
+            dragon.BodyObj = Obj("Body", ui.DragonRect, 0, 0, Design.x, 300);
             dragon.BodyTrans = (RectTransform)dragon.BodyObj.transform;
             dragon.BMove = dragon.BodyObj.AddComponent<MoveAuto>();
             dragon.BMove.EndShow = true;
@@ -129,38 +129,38 @@ namespace LoveMath.Player
             show.BoatInSound = "BoatIn";
             MakeDBC ui = show.DrawUI;
             ui.ItemParent = c;
-            ui.BoatRect = Rect("Boat", c, 0, 0, 1000, 400);
+            ui.BoatRect = Rect("Boat", c, 0, 0, 1500, 600);
             Boat boat = ui.BoatObj = ui.BoatRect.gameObject.AddComponent<Boat>();
             boat.BoatRect = ui.BoatRect;
             boat.MoveObj = boat.gameObject.AddComponent<MoveAuto>();
-            boat.BoatTop = Picture("BoatTop", ui.BoatRect, 0, 0, 1024, 120).rectTransform;
+            boat.BoatTop = Picture("BoatTop", ui.BoatRect, 0, 0, 1024, 180).rectTransform;
             boat.BoatMiddle = Picture("BoatMiddle", ui.BoatRect, 0, 0, 1024, 380).rectTransform;
-            boat.BoatBottom = Picture("BoatBottom", ui.BoatRect, 0, 0, 1024, 200).rectTransform;
-            ui.RectBox = Rect("RectBox", ui.BoatRect, 0, 0, 1000, 400);
-            ui.ResultBox = Rect("ResultBox", ui.BoatRect, 0, 0, 750, 300, false);
-            ui.ResultBox1 = Rect("ResultBox1", ui.BoatRect, -260, 0, 500, 200, false);
-            ui.ResultBox2 = Rect("ResultBox2", ui.BoatRect, 260, 0, 500, 200, false);
-            ui.BoatRsult = Rect("BoatResult", ui.BoatRect, 0, 0, 1000, 400);
-            ui.BoatTarget = Rect("BoatTarget", ui.BoatRect, 0, 0, 1000, 400);
-            ui.TargetBox = Rect("TargetBox", c, 0, -250, 1100, 200);
-            ui.SourceBox = Rect("SourceBox", c, -800, -250, 200, 200);
+            boat.BoatBottom = Picture("BoatBottom", ui.BoatRect, 0, 0, 1024, 300).rectTransform;
+            ui.RectBox = Rect("RectBox", ui.BoatRect, 0, 0, 1500, 600);
+            ui.ResultBox = Rect("ResultBox", ui.BoatRect, 0, 0, 1125, 450, false);
+            ui.ResultBox1 = Rect("ResultBox1", ui.BoatRect, -390, 0, 750, 300, false);
+            ui.ResultBox2 = Rect("ResultBox2", ui.BoatRect, 390, 0, 750, 300, false);
+            ui.BoatRsult = Rect("BoatResult", ui.BoatRect, 0, 0, 1500, 600);
+            ui.BoatTarget = Rect("BoatTarget", ui.BoatRect, 0, 0, 1500, 600);
+            ui.TargetBox = Rect("TargetBox", c, 0, -375, 1650, 300);
+            ui.SourceBox = Rect("SourceBox", c, -1200, -375, 300, 300);
             ui.BoxBack = Sprites("Box1", "Box2", "Box3");
             ui.Props.TargetGridRow = 1;
             ui.Props.TargetGridCol = 5;
             ui.Props.TargetCount = 30;
             ui.Props.ResultCount = 20;
-            show.ResultMsgRect = Rect("ResultMsg", c, 0, 0, 300, 200, false);
+            show.ResultMsgRect = Rect("ResultMsg", c, 0, 0, 450, 300, false);
             ui.ResultNum = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Gameing/ImgComBox1")).GetComponent<ImgCBox>();
             ui.ResultNum.name = "ResultNum";
             ui.ResultNum.gameObject.SetActive(true);
             ui.ResultNum.Trans.SetParent(show.ResultMsgRect, false);
             ui.ResultNum.ShowMode = enum_ImageMode.OnlyText;
-            Btn("BtnOK", show.ResultMsgRect, 0, -80, show, "Submit");
+            Btn("BtnOK", show.ResultMsgRect, 0, -120, show, "Submit");
         }
         /// A number that counts up by itself (NumAuto), its digit pictures and sprites.
         static NumAuto Counter(string name, Transform parent)
         {
-            GameObject obj = Obj(name, parent, 0, 0, 160, 100);
+            GameObject obj = Obj(name, parent, 0, 0, 240, 150);
             NumAuto num = obj.AddComponent<NumAuto>();
             num.NumImg = new[] { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform) };
             num.NumRect = Array.ConvertAll(num.NumImg, i => i.rectTransform);
@@ -173,13 +173,13 @@ namespace LoveMath.Player
         static void KldKLXWScene()
         {
             ShowKLXW show = GameScene<ShowKLXW>(out Transform c);
-            show.Redo = Btn("Redo", c, 540, 300, show, "ReDoit");
+            show.Redo = Btn("Redo", c, 810, 450, show, "ReDoit");
             show.Redo.SetActive(false);
             MakeKLXW ui = show.DrawUI;
             ui.ItemParent = c;
-            ui.ResultBox = Rect("ResultBox", c, 0, -270, 1000, 160);
-            ui.HouseRect = Picture("House", c, 0, 0, 400, 300).rectTransform;
-            ui.HousePostion = Rect("Door", ui.HouseRect, 0, -90, 80, 120);
+            ui.ResultBox = Rect("ResultBox", c, 0, -405, 1500, 240);
+            ui.HouseRect = Picture("House", c, 0, 0, 600, 450).rectTransform;
+            ui.HousePostion = Rect("Door", ui.HouseRect, 0, -135, 120, 180);
             ui.HouseScale = ui.HouseRect.gameObject.AddComponent<ScaleAuto>();
             ui.HouseMove = ui.HouseRect.gameObject.AddComponent<MoveAuto>();
             ui.Props.TargetCount = 1;
@@ -191,12 +191,12 @@ namespace LoveMath.Player
         static void KldZMCScene()
         {
             ShowZMC show = GameScene<ShowZMC>(out Transform c);
-            show.Redo = Btn("Redo", c, 540, 300, show, "ReDoit");
+            show.Redo = Btn("Redo", c, 810, 450, show, "ReDoit");
             show.Redo.SetActive(false);
             MakeZMC ui = show.DrawUI;
-            ui.Box = Rect("Box", c, 0, 0, Screen.width, Screen.height);
+            ui.Box = Rect("Box", c, 0, 0, Design.x, Design.y);
             ui.ItemParent = ui.Box;
-            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -270, 1000, 160);
+            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -405, 1500, 240);
             ui.Box1 = Picture("Box1", ui.Box).rectTransform;
             ui.Box1Scale = ui.Box1.gameObject.AddComponent<ScaleAuto>();
             ui.Box2 = Picture("Box2", ui.Box).rectTransform;
@@ -207,9 +207,9 @@ namespace LoveMath.Player
             ui.Basket2 = Picture("Basket2", ui.Box).rectTransform;
             ui.Basket2Move = ui.Basket2.gameObject.AddComponent<MoveAuto>();
             ui.Basket2Num = Counter("Basket2Num", ui.Basket2);
-            ui.Addobj = Picture("Add", ui.Box, 0, 0, 80, 80, false).gameObject;
+            ui.Addobj = Picture("Add", ui.Box, 0, 0, 120, 120, false).gameObject;
             ui.AddScale = ui.Addobj.AddComponent<ScaleAuto>();
-            ui.Subobj = Picture("Subtract", ui.Box, 0, 0, 80, 80, false).gameObject;
+            ui.Subobj = Picture("Subtract", ui.Box, 0, 0, 120, 120, false).gameObject;
             ui.SubScale = ui.Subobj.AddComponent<ScaleAuto>();
             ui.Props.TargetCount = 20;
             ui.Props.ResultCount = 5;
@@ -220,12 +220,12 @@ namespace LoveMath.Player
         static void KldFPScene()
         {
             ShowFP show = GameScene<ShowFP>(out Transform c);
-            show.Redo = Btn("Redo", c, 540, 300, show, "ReDoit");
+            show.Redo = Btn("Redo", c, 810, 450, show, "ReDoit");
             show.Redo.SetActive(false);
             MakeFP ui = show.DrawUI;
-            ui.Box = Rect("Box", c, 0, 0, Screen.width, Screen.height);
+            ui.Box = Rect("Box", c, 0, 0, Design.x, Design.y);
             ui.ItemParent = ui.Box;
-            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -270, 1000, 160);
+            ui.ResultBox = Rect("ResultBox", ui.Box, 0, -405, 1500, 240);
             ui.Box1 = Picture("Box1", ui.Box).rectTransform;
             ui.Box1Rotation = ui.Box1.gameObject.AddComponent<RotationAuto>();
             ui.Box1Move = ui.Box1.gameObject.AddComponent<MoveAuto>();

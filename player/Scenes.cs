@@ -73,10 +73,14 @@ namespace LoveMath.Player
             return go;
         }
 
+        /// The resolution the game's layouts are made for; the canvas scales it to the screen, as the CanvasScaler does.
+        static readonly Vector2 Design = new Vector2(1920, 1080);
+
         static GameObject Canvas()
         {
-            GameObject canvas = Obj("Canvas", null, 0, 0, Screen.width, Screen.height);
-            canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(Screen.width, Screen.height);
+            GameObject canvas = Obj("Canvas", null, 0, 0, Design.x, Design.y);
+            canvas.AddComponent<CanvasScaler>().referenceResolution = Design;
+            canvas.transform.localScale = Vector3.one * (Screen.width / Design.x);
             return canvas;
         }
 
@@ -121,7 +125,7 @@ namespace LoveMath.Player
         static void MainScene()
         {
             Transform c = Canvas().transform;
-            GameObject main = Obj("mainScreen", c, 0, 0, Screen.width, Screen.height);
+            GameObject main = Obj("mainScreen", c, 0, 0, Design.x, Design.y);
             mainScreen screen = main.AddComponent<mainScreen>();
             GameObject question = Obj("Questionwin", c, 0, 0, 600, 400, false);
             screen.Questionwin = question.AddComponent<QuestionUI>();
