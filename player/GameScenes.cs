@@ -22,6 +22,16 @@ namespace LoveMath.Player
             return o;
         }
 
+        /// A picture box placed in the scene: a copy of the ImgComBox1 prefab.
+        static ImgCBox PictureBox(string name, Transform parent)
+        {
+            ImgCBox box = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Gameing/ImgComBox1")).GetComponent<ImgCBox>();
+            box.name = name;
+            box.gameObject.SetActive(true);
+            box.Trans.SetParent(parent, false);
+            return box;
+        }
+
         static RectTransform Rect(string name, Transform parent, float x, float y, float w, float h, bool active = true)
         {
             return (RectTransform)Obj(name, parent, x, y, w, h, active).transform;
@@ -150,10 +160,7 @@ namespace LoveMath.Player
             ui.Props.TargetCount = 30;
             ui.Props.ResultCount = 20;
             show.ResultMsgRect = Rect("ResultMsg", c, 0, 0, 450, 300, false);
-            ui.ResultNum = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Gameing/ImgComBox1")).GetComponent<ImgCBox>();
-            ui.ResultNum.name = "ResultNum";
-            ui.ResultNum.gameObject.SetActive(true);
-            ui.ResultNum.Trans.SetParent(show.ResultMsgRect, false);
+            ui.ResultNum = PictureBox("ResultNum", show.ResultMsgRect);
             ui.ResultNum.ShowMode = enum_ImageMode.OnlyText;
             Btn("BtnOK", show.ResultMsgRect, 0, -120, show, "Submit");
         }
@@ -238,6 +245,32 @@ namespace LoveMath.Player
             ui.Props.TargetCount = 30;
             ui.Props.ResultCount = 5;
             ui.ResultSprites = SpriteList(ui.Box.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+        }
+        /// DfcMTT: drag the top of the tower up or down until it has the number shown, then OK.
+        static void DfcMTTScene()
+        {
+            ShowMTT show = GameScene<ShowMTT>(out Transform c);
+            MakeMTT ui = show.DrawUI;
+            ui.TA = Rect("TA", c, 0, 0, Design.x, Design.y);
+            ui.ItemParent = ui.TA;
+            ui.TAMoveAuto = ui.TA.gameObject.AddComponent<MoveAuto>();
+            ui.TargetRect = Rect("TargetRect", ui.TA, 0, 0, 160, 910);
+            ui.TADB = Picture("TADB", ui.TA, 0, 0, 400, 100).rectTransform;
+            ui.TATop = Picture("TATop", ui.TA, 0, 0, 160, 64).rectTransform;
+            ui.TATopMove = ui.TATop.gameObject.AddComponent<BaseItem>();
+            ui.TATopMove.Trans = ui.TATop;
+            ui.TATop.gameObject.AddComponent<CircleCollider2D>().radius = 64;
+            ui.FixedNumMsg = PictureBox("FixedNum", ui.TA);
+            ui.TargetNumMsg = PictureBox("TargetNum", ui.TA);
+            ui.ResultMsgRect = Rect("ResultMsg", c, 0, 0, 300, 200);
+            ui.ResultMove = ui.ResultMsgRect.gameObject.AddComponent<MoveAuto>();
+            ui.ResultNumMsg = PictureBox("ResultNum", ui.ResultMsgRect);
+            ui.NumAutoShow = Counter("Count", c);
+            ui.NumAutoShow.gameObject.SetActive(false);
+            ui.OneSprite = new Sprite("Block1");
+            ui.TwoSprite = new Sprite("Block2");
+            ui.Props.TargetCount = 26;
+            Btn("BtnOK", c, 810, -450, show, "Submit");
         }
     }
 }

@@ -35,6 +35,7 @@ namespace LoveMath.Player
                 case "KldKLXW": KldKLXWScene(); return true;
                 case "KldZMC": KldZMCScene(); return true;
                 case "KldFP": KldFPScene(); return true;
+                case "DfcMTT": DfcMTTScene(); return true;
                 default: return false;
             }
         }
@@ -298,6 +299,7 @@ namespace LoveMath.Player
             NumItem num = obj.AddComponent<NumItem>();
             num.NumImg = new[] { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform) };
             num.NumRect = System.Array.ConvertAll(num.NumImg, i => i.rectTransform);
+            foreach (Image digit in num.NumImg) digit.enabled = false;
             num.NumW = obj.AddComponent<GameSprites>();
             num.NumW.GameSpriteList = Sprites("0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
             num.NumB = Obj("NumB", obj.transform).AddComponent<GameSprites>();
