@@ -272,5 +272,53 @@ namespace LoveMath.Player
             ui.Props.TargetCount = 26;
             Btn("BtnOK", c, 810, -450, show, "Submit");
         }
+        /// A drop zone: a picture with a trigger collider of its size, an ItemTrigger and a BaseItem.
+        static ItemTrigger DropZone(string name, Transform parent, float x, float y, float w, float h)
+        {
+            Image zone = Picture(name, parent, x, y, w, h);
+            BoxCollider2D area = zone.gameObject.AddComponent<BoxCollider2D>();
+            area.size = new Vector2(w, h);
+            area.isTrigger = true;
+            zone.gameObject.AddComponent<BaseItem>().Trans = zone.rectTransform;
+            return zone.gameObject.AddComponent<ItemTrigger>();
+        }
+
+        /// DfcQQB: balls of ones and tens on the left of the balance; drag as many into the right pans, then OK.
+        static void DfcQQBScene()
+        {
+            ShowQQB show = GameScene<ShowQQB>(out Transform c);
+            MakeQQB ui = show.DrawUI;
+            ui.GameItem = Rect("GameItem", c, 0, 0, Design.x, Design.y);
+            ui.ItemParent = c;
+            ui.QQB = Rect("QQB", ui.GameItem, 0, 0, Design.x, Design.y);
+            ui.QQBScale = ui.QQB.gameObject.AddComponent<ScaleAuto>();
+            ui.QQB2 = Picture("Stand", ui.QQB, 0, -100, 200, 500).rectTransform;
+            ui.QQB1 = Picture("Beam", ui.QQB, 0, 0, 1400, 40).rectTransform;
+            ui.QQBRotation = ui.QQB1.gameObject.AddComponent<RotationAuto>();
+            ui.Box1 = Picture("Box1", ui.QQB1, 0, 0, 240, 500).rectTransform;
+            ui.Box2 = Picture("Box2", ui.QQB1, 0, 0, 240, 500).rectTransform;
+            ui.Box3Triger = DropZone("Box3", ui.QQB1, 0, 0, 240, 500);
+            ui.Box3 = ui.Box3Triger.GetTrans();
+            ui.Box3Item = ui.Box3.GetComponent<BaseItem>();
+            ui.Box4Triger = DropZone("Box4", ui.QQB1, 0, 0, 240, 500);
+            ui.Box4 = ui.Box4Triger.GetTrans();
+            ui.Box4Item = ui.Box4.GetComponent<BaseItem>();
+            ui.TargetBox = Rect("TargetBox", ui.GameItem, 0, 0, Design.x, Design.y);
+            ui.TargetScale = ui.TargetBox.gameObject.AddComponent<ScaleAuto>();
+            ui.TargetOne = Picture("TargetOne", ui.TargetBox, 0, 0, 600, 300).rectTransform;
+            ui.TargetTen = Picture("TargetTen", ui.TargetBox, 0, 0, 600, 300).rectTransform;
+            ui.OneBallSprite = new Sprite("Ball1");
+            ui.TenBallSprite = new Sprite("Ball10");
+            ui.Props.TargetCount = 20;
+            ui.Props.ResultCount = 20;
+            GameObject ok = Btn("OkBtn", c, 0, 0, show, "Submit");
+            ok.SetActive(false);
+            show.OkBtn = (RectTransform)ok.transform;
+            ui.ResultBox = PictureBox("ResultBox", c);
+            Bell bell = ok.AddComponent<Bell>();
+            bell.OkBtn = ok.GetComponent<Image>();
+            bell.Num = ui.ResultBox;
+            bell.Hilhlight = new Material("Highlight");
+        }
     }
 }

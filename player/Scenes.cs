@@ -36,6 +36,7 @@ namespace LoveMath.Player
                 case "KldZMC": KldZMCScene(); return true;
                 case "KldFP": KldFPScene(); return true;
                 case "DfcMTT": DfcMTTScene(); return true;
+                case "DfcQQB": DfcQQBScene(); return true;
                 default: return false;
             }
         }
