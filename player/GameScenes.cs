@@ -320,5 +320,43 @@ namespace LoveMath.Player
             bell.Num = ui.ResultBox;
             bell.Hilhlight = new Material("Highlight");
         }
+        /// A ButtonItem held down by a finger: a picture with a collider of its size.
+        static ButtonItem HeldButton(string name, Transform parent, float x, float y)
+        {
+            Image img = Picture(name, parent, x, y, 150, 150);
+            img.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(150, 150);
+            ButtonItem button = img.gameObject.AddComponent<ButtonItem>();
+            button.Trans = img.rectTransform;
+            button.ButtonImg = img;
+            return button;
+        }
+
+        /// DfcTLQ: scroll the row of numbered balls with the arrows, drag the answer into the basket.
+        static void DfcTLQScene()
+        {
+            ShowTLQ show = GameScene<ShowTLQ>(out Transform c);
+            show.Left = HeldButton("Left", c, -800, -300);
+            show.Right = HeldButton("Right", c, 800, -300);
+            MakeTLQ ui = show.DrawUI;
+            ui.ItemParent = c;
+            ui.HL = Rect("HL", c, 0, -300, 1400, 220);
+            ui.TargetRect = Rect("TargetRect", c, 0, -300, 1400, 200);
+            ui.Props.TargetGridRow = 1;
+            ui.Props.TargetGridCol = 7;
+            ui.Props.TargetCount = 20;
+            ui.BoxTriger = DropZone("Basket", c, 0, 100, 400, 300);
+            ui.BaseketRect = ui.BoxTriger.GetTrans();
+            ui.SZ1 = PictureBox("SZ1", c);
+            ui.SZ1.Trans.anchoredPosition3D = new Vector3(-300, 400, 0);
+            ui.SZ2 = PictureBox("SZ2", c);
+            ui.SZ2.Trans.anchoredPosition3D = new Vector3(300, 400, 0);
+            ui.ResultNum = PictureBox("ResultNum", c);
+            ui.ResultNum.gameObject.SetActive(false);
+            ui.AddImg = Picture("Add", c, 0, 400, 120, 120).gameObject;
+            ui.SubImg = Picture("Subtract", c, 0, 400, 120, 120).gameObject;
+            ui.TargetSprite = new Sprite("Ball");
+            ui.CLSprites = Sprites("Wheel1", "Wheel2", "Wheel3");
+            ui.CLImage = Picture("Wheel", c, 0, -450, 1400, 60);
+        }
     }
 }

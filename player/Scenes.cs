@@ -37,6 +37,7 @@ namespace LoveMath.Player
                 case "KldFP": KldFPScene(); return true;
                 case "DfcMTT": DfcMTTScene(); return true;
                 case "DfcQQB": DfcQQBScene(); return true;
+                case "DfcTLQ": DfcTLQScene(); return true;
                 default: return false;
             }
         }
