@@ -23,12 +23,13 @@ namespace LoveMath.Player
         }
 
         /// A picture box placed in the scene: a copy of the ImgComBox1 prefab.
-        static ImgCBox PictureBox(string name, Transform parent)
+        static ImgCBox PictureBox(string name, Transform parent, float x = 0, float y = 0)
         {
             ImgCBox box = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Gameing/ImgComBox1")).GetComponent<ImgCBox>();
             box.name = name;
             box.gameObject.SetActive(true);
             box.Trans.SetParent(parent, false);
+            box.Trans.anchoredPosition3D = new Vector3(x, y, 0);
             return box;
         }
 
@@ -346,10 +347,8 @@ namespace LoveMath.Player
             ui.Props.TargetCount = 20;
             ui.BoxTriger = DropZone("Basket", c, 0, 100, 400, 300);
             ui.BaseketRect = ui.BoxTriger.GetTrans();
-            ui.SZ1 = PictureBox("SZ1", c);
-            ui.SZ1.Trans.anchoredPosition3D = new Vector3(-300, 400, 0);
-            ui.SZ2 = PictureBox("SZ2", c);
-            ui.SZ2.Trans.anchoredPosition3D = new Vector3(300, 400, 0);
+            ui.SZ1 = PictureBox("SZ1", c, -300, 400);
+            ui.SZ2 = PictureBox("SZ2", c, 300, 400);
             ui.ResultNum = PictureBox("ResultNum", c);
             ui.ResultNum.gameObject.SetActive(false);
             ui.AddImg = Picture("Add", c, 0, 400, 120, 120).gameObject;
@@ -357,6 +356,59 @@ namespace LoveMath.Player
             ui.TargetSprite = new Sprite("Ball");
             ui.CLSprites = Sprites("Wheel1", "Wheel2", "Wheel3");
             ui.CLImage = Picture("Wheel", c, 0, -450, 1400, 60);
+        }
+        /// The SZJL games' parts: the calculation box (it slides in), the answers' row below it, the submit button.
+        static RectTransform CalBox(ShowObjInGrid show, MakeObjInGrid ui, Transform c, out RectTransform results, out RectTransform submit)
+        {
+            ui.ItemParent = c;
+            ui.Props.ResultCount = 5;
+            results = Rect("ResultRect", c, 0, -350, 1500, 250);
+            submit = (RectTransform)Btn("Submit", c, 0, 0, show, "Submit").transform;
+            return Rect("CalBox", c, 0, 0, 1500, 400);
+        }
+
+        /// SzjlSZJJF: a sum with its answer missing; drag the answer into the box, then submit.
+        static void SzjlSZJJFScene()
+        {
+            ShowSZJJF show = GameScene<ShowSZJJF>(out Transform c);
+            MakeSZJJF ui = show.DrawUI;
+            ui.CalBoxRect = CalBox(show, ui, c, out ui.ResultRect, out show.SubmitRect);
+            ui.CalBoxMove = ui.CalBoxRect.gameObject.AddComponent<MoveAuto>();
+            ui.Num1Box = PictureBox("Num1", ui.CalBoxRect, -512, 50);
+            ui.CalTag = Picture("CalTag", ui.CalBoxRect, -256, 50);
+            ui.CalSprite = Sprites("Plus", "Minus");
+            ui.Num2Box = PictureBox("Num2", ui.CalBoxRect, 0, 50);
+            Picture("Equals", ui.CalBoxRect, 256, 50);
+            ui.ResultNumBox = DropZone("ResultNumBox", ui.CalBoxRect, 512, 50, 250, 250);
+        }
+
+        /// SzjlSZTK: fill all three places of a sum with the numbers below, then submit.
+        static void SzjlSZTKScene()
+        {
+            ShowSZTK show = GameScene<ShowSZTK>(out Transform c);
+            MakeSZTK ui = show.DrawUI;
+            ui.CalBoxRect = CalBox(show, ui, c, out ui.ResultRect, out show.SubmitRect);
+            ui.CalBoxMove = ui.CalBoxRect.gameObject.AddComponent<MoveAuto>();
+            ui.SZ = new[] { DropZone("SZ1", ui.CalBoxRect, -512, 50, 250, 250), DropZone("SZ2", ui.CalBoxRect, 0, 50, 250, 250), DropZone("SZ3", ui.CalBoxRect, 512, 50, 250, 250) };
+            ui.CalTag = Picture("CalTag", ui.CalBoxRect, -256, 50);
+            ui.CalSprite = Sprites("Plus", "Minus");
+            Picture("Equals", ui.CalBoxRect, 256, 50);
+        }
+
+        /// SzjlSZZH: a number and one of its parts; drag the other parts into the empty places, then submit.
+        static void SzjlSZZHScene()
+        {
+            ShowSZZH show = GameScene<ShowSZZH>(out Transform c);
+            MakeSZZH ui = show.DrawUI;
+            ui.CalBoxRect = CalBox(show, ui, c, out ui.ResultRect, out show.SubmitRect);
+            ui.CalBoxMove = ui.CalBoxRect.gameObject.AddComponent<MoveAuto>();
+            ui.TotalNum = PictureBox("TotalNum", ui.CalBoxRect, 0, 250);
+            ui.ResultNum = PictureBox("ResultNum", ui.CalBoxRect);
+            ui.ResultNum.gameObject.SetActive(false);
+            ui.ZHK2 = Picture("ZHK2", ui.CalBoxRect, 0, 100, 900, 100, false).gameObject;
+            ui.ZHK3 = Picture("ZHK3", ui.CalBoxRect, 0, 100, 900, 100, false).gameObject;
+            ui.SZ = new[] { DropZone("SZ1", ui.CalBoxRect, 0, 0, 250, 250), DropZone("SZ2", ui.CalBoxRect, 0, 0, 250, 250) };
+            ui.Props.TargetCount = 1;
         }
     }
 }

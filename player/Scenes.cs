@@ -38,6 +38,9 @@ namespace LoveMath.Player
                 case "DfcMTT": DfcMTTScene(); return true;
                 case "DfcQQB": DfcQQBScene(); return true;
                 case "DfcTLQ": DfcTLQScene(); return true;
+                case "SzjlSZJJF": SzjlSZJJFScene(); return true;
+                case "SzjlSZTK": SzjlSZTKScene(); return true;
+                case "SzjlSZZH": SzjlSZZHScene(); return true;
                 default: return false;
             }
         }

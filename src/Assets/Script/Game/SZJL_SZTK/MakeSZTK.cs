@@ -28,7 +28,7 @@ public class MakeSZTK : MakeObjInGrid
       {
         if (this.TmpResultItem[i].MyTag.ToString() == "0"||this.TmpResultItem[i].MyTag.ToString()=="1")
         {
-          _SZ[_Index] = Convert.ToInt32(this.TmpResultItem[i].ItemValue);
+          _SZ[Convert.ToInt32(this.TmpResultItem[i].MyTag)] = Convert.ToInt32(this.TmpResultItem[i].ItemValue);
           _Index++;
         }
       }
