@@ -65,4 +65,16 @@ public class SzjlTests
         Assert.True(Game.Tipped(show, false));
         Assert.Equal(0, Game.Saved(round).AcSuccess);
     }
+
+    [Fact]
+    public void ASubtractionIsReadFromItsPlacesWhicheverNumberCameFirst()
+    {
+        MakeSZTK ui = ((ShowSZTK)Play("SzjlSZTK")).DrawUI;
+        ui.CurGrade.SF = enum_Calculation.Subtraction;
+        ui.TmpResultItem[0].SetValue("2");
+        ui.TmpResultItem[0].MyTag = "1";
+        ui.TmpResultItem[1].SetValue("5");
+        ui.TmpResultItem[1].MyTag = "0";
+        Assert.Equal(3, ui.Result);
+    }
 }
