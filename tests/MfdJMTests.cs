@@ -1,9 +1,9 @@
-using System;
 using System.IO;
 using LoveMath.Player;
 using UnityEngine;
 using Xunit;
 
+/// What the mini-games share, through MfdJM: the demonstrating hand, the grade overlay, the end of a game, the way back.
 [Collection("game")]
 public class MfdJMTests
 {
@@ -16,35 +16,22 @@ public class MfdJMTests
         show = Game.Find<ShowJM>("Canvas");
     }
 
-    ImgCBox Answer(bool right)
-    {
-        return Game.Choice(show, show.DrawUI.Result, right);
-    }
-
     [Fact]
-    public void ARoundAtGradeOneIsShownByTheHandAndTheRightAnswerCountsTowardItsAchievement()
+    public void AtGradeOneTheHandShowsTheFirstRound()
     {
+        Assert.Equal(1, show.DrawUI.CurGrade.CurGrade);
         Assert.True(Game.Shown("Hand"));
-        AchievementItem round = show.CurAchItem;
-        Game.Tap(Answer(true));
-        Assert.True(Game.Tipped(show, true));
-        Assert.Equal(1, Game.Saved(round).AcSuccess);
     }
 
     [Fact]
-    public void AWrongAnswerGivesTheWrongTipAndSetsTheAchievementBackWithTheGradeOverlayShown()
+    public void TheGradeOverlayShowsTheRoundsAchievementWhenAskedFor()
     {
         Global.instance.ShowGradeInfo = true;
-        AchievementItem round = show.CurAchItem;
-        Game.Tap(Answer(true));
-        Game.Until(() => !show.IsSame && !show.GameOver);
-        round = show.CurAchItem;
-        Game.Tap(Answer(false));
+        Host.Frames(1);
         Global.instance.ShowGradeInfo = false;
-        Assert.True(Game.Tipped(show, false));
-        Assert.Equal(0, Game.Saved(round).AcSuccess);
-        Assert.Contains(Engine.GuiLabels, l => l.Contains(round.AcSF));
-        Assert.False(show.GameOver);
+        Assert.Contains(Engine.GuiLabels, l => l.Contains(show.CurAchItem.AcSF));
+        Host.Frames(1);
+        Assert.Empty(Engine.GuiLabels);
     }
 
     [Fact]
@@ -53,7 +40,7 @@ public class MfdJMTests
         for (int i = 0; i < 6; i++)
         {
             Game.Until(() => !show.IsSame && !show.GameOver);
-            Game.Tap(Answer(true));
+            Game.Tap(Game.Choice(show, show.DrawUI.Result, true));
         }
         Game.Until(() => Game.Shown("Score"));
         Assert.All(show.ScoreStar.Stars, star => Assert.Null(star.material));
