@@ -8,6 +8,9 @@ namespace LoveMath.Player
     /// The mini-games' scenes: what each Show and Make script reads, as the editor would have wired it.
     public static partial class Scenes
     {
+        /// The pictures of the numbers 0 to 9 as dice, for the answers.
+        static readonly string[] Dice = { "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9" };
+
         /// What Unity's serializer does for a component: it makes the objects of its fields whose type is
         /// one of the game's [Serializable] classes, and theirs.
         static T Serialized<T>(T o)
@@ -91,7 +94,7 @@ namespace LoveMath.Player
             ui.ResultBox = Rect("ResultBox", ui.Box, 0, -375, 1500, 270);
             ui.BtnSprite = new Sprite("AnswerBack");
             ui.BtnSelectSprite = new Sprite("AnswerSelect");
-            ui.ResultSprites = SpriteList(ui.Box.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+            ui.ResultSprites = SpriteList(ui.Box.gameObject, Dice);
             ui.DropDownSound = "Drop";
             ui.deltaTime = 0.05f;
             ui.deltaSpeed = 0.05f;
@@ -192,7 +195,7 @@ namespace LoveMath.Player
             ui.HouseMove = ui.HouseRect.gameObject.AddComponent<MoveAuto>();
             ui.Props.TargetCount = 1;
             ui.Props.ResultCount = 5;
-            show.DrawUI.ResultSprites = SpriteList(c.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+            show.DrawUI.ResultSprites = SpriteList(c.gameObject, Dice);
         }
 
         /// KldZMC: things in two boxes drop into baskets that count them; choose how many in all (or how many more).
@@ -221,7 +224,7 @@ namespace LoveMath.Player
             ui.SubScale = ui.Subobj.AddComponent<ScaleAuto>();
             ui.Props.TargetCount = 20;
             ui.Props.ResultCount = 5;
-            ui.ResultSprites = SpriteList(ui.Box.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+            ui.ResultSprites = SpriteList(ui.Box.gameObject, Dice);
         }
 
         /// KldFP: things are shown in boxes that turn over and hide them; choose how many there were.
@@ -245,7 +248,7 @@ namespace LoveMath.Player
             ui.Box3Move = ui.Box3.gameObject.AddComponent<MoveAuto>();
             ui.Props.TargetCount = 30;
             ui.Props.ResultCount = 5;
-            ui.ResultSprites = SpriteList(ui.Box.gameObject, "Dice0", "Dice1", "Dice2", "Dice3", "Dice4", "Dice5", "Dice6", "Dice7", "Dice8", "Dice9");
+            ui.ResultSprites = SpriteList(ui.Box.gameObject, Dice);
         }
         /// DfcMTT: drag the top of the tower up or down until it has the number shown, then OK.
         static void DfcMTTScene()
