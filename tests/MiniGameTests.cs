@@ -16,7 +16,7 @@ public class MiniGameTests
     {
         Game.Play(scene, "Child" + _children++);
         ShowObjInGrid show = Game.Find<ShowObjInGrid>("Canvas");
-        Game.Until(() => !show.IsSame && show.MakeUI.Props.TargetItem.All(t => t.MoveControl.IsOk), 60);
+        Game.Until(() => !show.IsSame && show.MakeUI.Props.TargetItem.All(t => !t.gameObject.activeSelf || t.MoveControl.IsOk), 60);
         if (show is ShowXHC xhc) Game.Until(() => xhc.DrawUI.DragonObj.BMove.IsOk);
         return show;
     }
@@ -43,7 +43,7 @@ public class MiniGameTests
                 while (dbc.DrawUI.GetResultCount() < dbc.DrawUI.Result - (right ? 0 : 1))
                 {
                     Game.Drag(dbc.DrawUI.Props.TargetItem.First(t => t.gameObject.activeSelf && t.MyTag.ToString() == ""), results.First(r => r.MyTag.ToString() == ""));
-                    Game.Until(() => dbc.DrawUI.Props.TargetItem.All(t => t.MoveControl.IsOk));
+                    Game.Until(() => dbc.DrawUI.Props.TargetItem.All(t => !t.gameObject.activeSelf || t.MoveControl.IsOk));
                 }
                 Game.Run("press BtnOK");
                 break;
