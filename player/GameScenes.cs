@@ -104,6 +104,7 @@ namespace LoveMath.Player
             show.ResultObj = Obj("ResultObj", show.ResultTextRect, 0, 0, 300, 180, false);
             show.NumResult = Digits(show.ResultObj);
         }
+
         /// MfdXHC: a dragon of numbered cars passes; drag the numbers into its empty cars.
         static void MfdXHCScene()
         {
@@ -136,6 +137,7 @@ namespace LoveMath.Player
             dragon.BodyNumGDSprite = new Sprite("NumberCar");
             dragon.BodyNumCurSprite = new Sprite("CountedCar");
         }
+
         /// MfdDBC: a boat docks; drag boxes of things into it until it holds the number shown, then OK.
         static void MfdDBCScene()
         {
@@ -168,15 +170,23 @@ namespace LoveMath.Player
             ui.ResultNum.ShowMode = enum_ImageMode.OnlyText;
             Btn("BtnOK", show.ResultMsgRect, 0, -120, show, "Submit");
         }
+
+        /// A KLD game's button that plays the round again: hidden until the round waits for its answer.
+        static GameObject RedoButton(ShowObjInGrid show, Transform c)
+        {
+            GameObject redo = Btn("Redo", c, 810, 450, show, "ReDoit");
+            redo.SetActive(false);
+            return redo;
+        }
+
         /// A number that counts up by itself (NumAuto), its digit pictures and sprites.
         static NumAuto Counter(string name, Transform parent)
         {
             GameObject obj = Obj(name, parent, 0, 0, 240, 150);
             NumAuto num = obj.AddComponent<NumAuto>();
-            num.NumImg = new[] { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform) };
+            num.NumImg = DigitImages(obj);
             num.NumRect = Array.ConvertAll(num.NumImg, i => i.rectTransform);
-            foreach (Image digit in num.NumImg) digit.enabled = false;
-            num.NumW = num.NumB = SpriteList(obj, "0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
+            num.NumW = num.NumB = SpriteList(obj, Numerals);
             return num;
         }
 
@@ -184,8 +194,7 @@ namespace LoveMath.Player
         static void KldKLXWScene()
         {
             ShowKLXW show = GameScene<ShowKLXW>(out Transform c);
-            show.Redo = Btn("Redo", c, 810, 450, show, "ReDoit");
-            show.Redo.SetActive(false);
+            show.Redo = RedoButton(show, c);
             MakeKLXW ui = show.DrawUI;
             ui.ItemParent = c;
             ui.ResultBox = Rect("ResultBox", c, 0, -405, 1500, 240);
@@ -195,15 +204,14 @@ namespace LoveMath.Player
             ui.HouseMove = ui.HouseRect.gameObject.AddComponent<MoveAuto>();
             ui.Props.TargetCount = 1;
             ui.Props.ResultCount = 5;
-            show.DrawUI.ResultSprites = SpriteList(c.gameObject, Dice);
+            ui.ResultSprites = SpriteList(c.gameObject, Dice);
         }
 
         /// KldZMC: things in two boxes drop into baskets that count them; choose how many in all (or how many more).
         static void KldZMCScene()
         {
             ShowZMC show = GameScene<ShowZMC>(out Transform c);
-            show.Redo = Btn("Redo", c, 810, 450, show, "ReDoit");
-            show.Redo.SetActive(false);
+            show.Redo = RedoButton(show, c);
             MakeZMC ui = show.DrawUI;
             ui.Box = Rect("Box", c, 0, 0, Design.x, Design.y);
             ui.ItemParent = ui.Box;
@@ -231,8 +239,7 @@ namespace LoveMath.Player
         static void KldFPScene()
         {
             ShowFP show = GameScene<ShowFP>(out Transform c);
-            show.Redo = Btn("Redo", c, 810, 450, show, "ReDoit");
-            show.Redo.SetActive(false);
+            show.Redo = RedoButton(show, c);
             MakeFP ui = show.DrawUI;
             ui.Box = Rect("Box", c, 0, 0, Design.x, Design.y);
             ui.ItemParent = ui.Box;
@@ -250,6 +257,7 @@ namespace LoveMath.Player
             ui.Props.ResultCount = 5;
             ui.ResultSprites = SpriteList(ui.Box.gameObject, Dice);
         }
+
         /// DfcMTT: drag the top of the tower up or down until it has the number shown, then OK.
         static void DfcMTTScene()
         {
@@ -276,6 +284,7 @@ namespace LoveMath.Player
             ui.Props.TargetCount = 26;
             Btn("BtnOK", c, 810, -450, show, "Submit");
         }
+
         /// A drop zone: a picture with a trigger collider of its size, an ItemTrigger and a BaseItem.
         static ItemTrigger DropZone(string name, Transform parent, float x, float y, float w, float h)
         {
@@ -324,6 +333,7 @@ namespace LoveMath.Player
             bell.Num = ui.ResultBox;
             bell.Hilhlight = new Material("Highlight");
         }
+
         /// A ButtonItem held down by a finger: a picture with a collider of its size.
         static ButtonItem HeldButton(string name, Transform parent, float x, float y)
         {
@@ -360,6 +370,7 @@ namespace LoveMath.Player
             ui.CLSprites = Sprites("Wheel1", "Wheel2", "Wheel3");
             ui.CLImage = Picture("Wheel", c, 0, -450, 1400, 60);
         }
+
         /// The SZJL games' parts: the calculation box (it slides in), the answers' row below it, the submit button.
         static RectTransform CalBox(ShowObjInGrid show, MakeObjInGrid ui, Transform c, out RectTransform results, out RectTransform submit)
         {

@@ -302,14 +302,20 @@ namespace LoveMath.Player
         static NumItem Digits(GameObject obj)
         {
             NumItem num = obj.AddComponent<NumItem>();
-            num.NumImg = new[] { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform) };
+            num.NumImg = DigitImages(obj);
             num.NumRect = System.Array.ConvertAll(num.NumImg, i => i.rectTransform);
-            foreach (Image digit in num.NumImg) digit.enabled = false;
-            num.NumW = obj.AddComponent<GameSprites>();
-            num.NumW.GameSpriteList = Sprites("0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
-            num.NumB = Obj("NumB", obj.transform).AddComponent<GameSprites>();
-            num.NumB.GameSpriteList = num.NumW.GameSpriteList;
+            num.NumW = num.NumB = SpriteList(obj, Numerals);
             return num;
+        }
+
+        static readonly string[] Numerals = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
+
+        /// Two digit pictures, hidden until a number is set.
+        static Image[] DigitImages(GameObject obj)
+        {
+            Image[] digits = { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform) };
+            foreach (Image digit in digits) digit.enabled = false;
+            return digits;
         }
 
         /// One profile of the list: pressing it chooses it, its delete button deletes it.
