@@ -56,6 +56,7 @@ namespace LoveMath.Player
             T show = Serialized(c.gameObject.AddComponent<T>());
             show.TopParent = show.SourceParent = (RectTransform)c;
             show.GameSpriteX = SpriteList(c.gameObject, "Cat", "Fish", "Bird", "Apple", "Ball");
+            show.MusicName = "Music" + typeof(T).Name.Substring("Show".Length);
             show.ReturnRect = (RectTransform)Btn("Return", c, 0, 0, show, "Return").transform;
             show.Tip = Tip(c, "Tip");
             show.TipRect = show.Tip.ScoreRect;
@@ -145,21 +146,22 @@ namespace LoveMath.Player
             show.BoatInSound = "BoatIn";
             MakeDBC ui = show.DrawUI;
             ui.ItemParent = c;
-            ui.BoatRect = Rect("Boat", c, 0, 0, 1500, 600);
+            // The boat docks at the top (Boat.Start), its height given by the scene: the two-box boat (Boat.InitSize(2)) must fit above the row.
+            ui.BoatRect = Rect("Boat", c, 0, 0, 1500, 900);
             Boat boat = ui.BoatObj = ui.BoatRect.gameObject.AddComponent<Boat>();
             boat.BoatRect = ui.BoatRect;
             boat.MoveObj = boat.gameObject.AddComponent<MoveAuto>();
-            boat.BoatTop = Picture("BoatTop", ui.BoatRect, 0, 0, 1024, 180).rectTransform;
+            boat.BoatTop = Picture("BoatTop", ui.BoatRect, 0, 0, 1024, 100).rectTransform;
             boat.BoatMiddle = Picture("BoatMiddle", ui.BoatRect, 0, 0, 1024, 380).rectTransform;
-            boat.BoatBottom = Picture("BoatBottom", ui.BoatRect, 0, 0, 1024, 300).rectTransform;
-            ui.RectBox = Rect("RectBox", ui.BoatRect, 0, 0, 1500, 600);
-            ui.ResultBox = Rect("ResultBox", ui.BoatRect, 0, 0, 1125, 450, false);
-            ui.ResultBox1 = Rect("ResultBox1", ui.BoatRect, -390, 0, 750, 300, false);
-            ui.ResultBox2 = Rect("ResultBox2", ui.BoatRect, 390, 0, 750, 300, false);
+            boat.BoatBottom = Picture("BoatBottom", ui.BoatRect, 0, 0, 1024, 100).rectTransform;
+            ui.RectBox = Rect("RectBox", ui.BoatRect, 0, 0, 1024, 650);
+            ui.ResultBox = Rect("ResultBox", ui.BoatRect, 0, 0, 900, 360, false);
+            ui.ResultBox1 = Rect("ResultBox1", ui.BoatRect, 0, 162, 750, 300, false);
+            ui.ResultBox2 = Rect("ResultBox2", ui.BoatRect, 0, -162, 750, 300, false);
             ui.BoatRsult = Rect("BoatResult", ui.BoatRect, 0, 0, 1500, 600);
             ui.BoatTarget = Rect("BoatTarget", ui.BoatRect, 0, 0, 1500, 600);
-            ui.TargetBox = Rect("TargetBox", c, 0, -375, 1650, 300);
-            ui.SourceBox = Rect("SourceBox", c, -1200, -375, 300, 300);
+            ui.TargetBox = Rect("TargetBox", c, 0, -465, 1650, 150);
+            ui.SourceBox = Rect("SourceBox", c, -1200, -465, 150, 150);
             ui.BoxBack = Sprites("Box1", "Box2", "Box3");
             ui.Props.TargetGridRow = 1;
             ui.Props.TargetGridCol = 5;
@@ -328,6 +330,7 @@ namespace LoveMath.Player
             ok.SetActive(false);
             show.OkBtn = (RectTransform)ok.transform;
             ui.ResultBox = PictureBox("ResultBox", c);
+            ui.ResultBox.gameObject.SetActive(false);
             Bell bell = ok.AddComponent<Bell>();
             bell.OkBtn = ok.GetComponent<Image>();
             bell.Num = ui.ResultBox;
@@ -353,8 +356,9 @@ namespace LoveMath.Player
             show.Right = HeldButton("Right", c, 800, -300);
             MakeTLQ ui = show.DrawUI;
             ui.ItemParent = c;
-            ui.HL = Rect("HL", c, 0, -300, 1400, 220);
-            ui.TargetRect = Rect("TargetRect", c, 0, -300, 1400, 200);
+            // the row: 7 balls at the pitch that ScrollBall wraps them by (half an ItemSize)
+            ui.HL = Rect("HL", c, 0, -300, 896, 220);
+            ui.TargetRect = Rect("TargetRect", c, 0, -300, 896, 200);
             ui.Props.TargetGridRow = 1;
             ui.Props.TargetGridCol = 7;
             ui.Props.TargetCount = 20;
@@ -368,7 +372,7 @@ namespace LoveMath.Player
             ui.SubImg = Picture("Subtract", c, 0, 400, 120, 120).gameObject;
             ui.TargetSprite = new Sprite("Ball");
             ui.CLSprites = Sprites("Wheel1", "Wheel2", "Wheel3");
-            ui.CLImage = Picture("Wheel", c, 0, -450, 1400, 60);
+            ui.CLImage = Picture("Wheel", c, 0, -450, 896, 60);
         }
 
         /// The SZJL games' parts: the calculation box (it slides in), the answers' row below it, the submit button.

@@ -112,6 +112,7 @@ namespace LoveMath.Player
             ui.BtnNewUser = Btn("BtnNewUser", ui.btnGroup, -200, 0, ui, "ShowQuestion", "new");
             ui.BtnDelUser = Btn("BtnDelUser", ui.btnGroup, 0, 0, ui, "ShowQuestion", "del");
             ui.BtnUserOK = Btn("BtnUserOK", ui.btnGroup, 200, 0, ui, "EditUserOK");
+            ui.BtnUserOK.SetActive(false);
             ui.NewUserUI = Obj("NewUserUI", c, active: false);
             ui.CreateWindow = (RectTransform)Obj("CreateWindow", ui.NewUserUI.transform).transform;
             ui.UserNameText = Field("UserNameText", ui.CreateWindow, 0, 60);
@@ -146,6 +147,7 @@ namespace LoveMath.Player
             string[] worlds = { "MFD", "DFC", "KLD", "SZJL" };
             for (int i = 0; i < worlds.Length; i++)
                 Btn(worlds[i], main.transform, -450 + i * 300, 0, state, "LoadGame", worlds[i]);
+            Btn("BtnScore", main.transform, -560, 300, screen, "ShowScore");
 
             MusicCfgUI cfg = Obj("MusicCfg", c).AddComponent<MusicCfgUI>();
             Btn("BtnSound", main.transform, 560, 300, cfg, "ShowSoundUI", true);
@@ -298,7 +300,7 @@ namespace LoveMath.Player
             return root;
         }
 
-        /// A number of up to two digit pictures, white and black digit sprites named "0" to "9".
+        /// A number of up to three digit pictures, white and black digit sprites named "0" to "9".
         static NumItem Digits(GameObject obj)
         {
             NumItem num = obj.AddComponent<NumItem>();
@@ -310,10 +312,10 @@ namespace LoveMath.Player
 
         static readonly string[] Numerals = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
 
-        /// Two digit pictures, hidden until a number is set.
+        /// Three digit pictures (NumItem sets one a digit), hidden until a number is set.
         static Image[] DigitImages(GameObject obj)
         {
-            Image[] digits = { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform) };
+            Image[] digits = { Picture("Digit1", obj.transform), Picture("Digit2", obj.transform), Picture("Digit3", obj.transform) };
             foreach (Image digit in digits) digit.enabled = false;
             return digits;
         }

@@ -39,13 +39,14 @@ public static class Game
         return false;
     }
 
-    /// A mini-game opened for a new child (grade 1 everywhere), waited for up to its first question.
-    public static void Play(string scene, string child)
+    /// A mini-game opened for a new child (grade 1 everywhere, or the grade given for that game), waited for up to its first question.
+    public static void Play(string scene, string child, int grade = 1)
     {
         Boot();
         NewProfile(child);
         Open("User");
         Run("press " + child);
+        Global.instance.CurUser.GetGrade((enum_GameItem)Enum.Parse(typeof(enum_GameItem), scene)).CurGrade = grade;
         Open(scene);
         Run("wait 2");
     }

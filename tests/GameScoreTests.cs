@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using System.Threading.Tasks;
 using LoveMath.Player;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,11 +38,12 @@ public class GameScoreTests
     }
 
     [Fact]
-    public void WhileNotPlayingAnotherWorldAndAGamesAchievementsAreShown()
+    public void TheScoreButtonShowsTheWorldsAndAGamesAchievementsWithoutPlaying()
     {
-        Global.instance.IsPlaying = false;
-        Global.instance.Gameinfo.RefreshGame();
-        Game.Open("GameScore");
+        Game.Run("press BtnScore");
+        Assert.Equal("GameScore", Engine.CurrentScene);
+        Assert.Equal("Finn " + Global.instance.GetLanguageValue("101005"), Game.Find<Text>("UserText").text);
+        Assert.False(Game.Shown("Marker"));
         Game.Run("press SZJL");
         Assert.Equal(enum_Game.SZJL, Global.instance.CurGame);
         Assert.All(Icons(), name => Assert.StartsWith("Szjl", name));
@@ -49,8 +51,13 @@ public class GameScoreTests
         string first = Icons()[0];
         int count = Global.instance.CurUser.GetAchievementItems((enum_GameItem)System.Enum.Parse(typeof(enum_GameItem), first)).Length;
         Assert.Equal(count, Engine.Live().FindAll(b => b is AchItemUI).Count);
+        Game.Run("wait 4");
+        Assert.Equal("GameScore", Engine.CurrentScene);
         Game.Run("press Home");
         Assert.Equal("main", Engine.CurrentScene);
+        Game.Run("press KLD");
+        Game.Run("wait 4");
+        Assert.StartsWith("Kld", Engine.CurrentScene);
     }
 
     [Fact]
@@ -69,15 +76,23 @@ public class GameScoreTests
         Assert.NotEqual(Vector3.one, row.AchRect.localScale);
     }
 
-    [Fact]
-    public void TheLotteryAfterTheThirdGameWinsAPrizeByStars()
+    /// The lottery after a world's third game, each game having ended with that many stars; the scene it leads to.
+    static string Lottery(string world, int stars)
     {
-        Game.Run("press KLD");
-        foreach (enum_GameItem g in new[] { enum_GameItem.KldKLXW, enum_GameItem.KldZMC, enum_GameItem.KldFP })
-            Global.instance.CurUser.GetGrade(g).Start = 3;
+        Game.Open("main");
+        Game.Run("press " + world);
+        foreach (string g in Icons())
+            Global.instance.CurUser.GetGrade((enum_GameItem)System.Enum.Parse(typeof(enum_GameItem), g)).Start = stars;
         Global.instance.Gameinfo.CurGameIndex = 3;
         Game.Open("GameScore");
         Game.Run("wait 12");
+        return Engine.CurrentScene;
+    }
+
+    [Fact]
+    public void TheLotteryAfterTheThirdGameWinsAPrizeByStars()
+    {
+        Lottery("KLD", 3);
         Goods[] prizes = Global.instance.CurUser.GetGoods("");
         Assert.NotNull(prizes);
         Assert.Equal(prizes[prizes.Length - 1].Name, Engine.CurrentScene);
@@ -87,12 +102,20 @@ public class GameScoreTests
     [Fact]
     public void TheLotteryWithoutStarsIsLostAndReturnsToMain()
     {
-        Game.Run("press SZJL");
-        foreach (enum_GameItem g in new[] { enum_GameItem.SzjlSZJJF, enum_GameItem.SzjlSZTK, enum_GameItem.SzjlSZZH })
-            Global.instance.CurUser.GetGrade(g).Start = 0;
-        Global.instance.Gameinfo.CurGameIndex = 3;
-        Game.Open("GameScore");
-        Game.Run("wait 12");
-        Assert.Equal("main", Engine.CurrentScene);
+        Assert.Equal("main", Lottery("SZJL", 0));
+    }
+
+    [Fact]
+    public void TheLotteryAtOneStarAGameEndsWhenItWins()
+    {
+        // a win comes one time in three; each lottery is given 5 s before the test fails instead of hanging
+        string scene = "main";
+        for (int i = 0; i < 40 && scene == "main"; i++)
+        {
+            Task<string> lottery = Task.Run(() => Lottery("DFC", 1));
+            Assert.True(lottery.Wait(5000));
+            scene = lottery.Result;
+        }
+        Assert.Equal(Global.instance.CurUser.GetGoods("")[^1].Name, scene);
     }
 }

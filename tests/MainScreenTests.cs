@@ -45,6 +45,23 @@ public class MainScreenTests
     }
 
     [Fact]
+    public void AGamesTrackReplacesTheLastAndPlaysMutedWhileMusicIsOff()
+    {
+        Game.Run("press BtnSound");
+        if (Global.instance.Sysinfo.SysCfg.PlayMusic) Game.Run("press BtnMusic");
+        Game.Open("MfdJM");
+        Game.Open("KldFP");
+        Transform music = Global.instance.SoundControl.Music;
+        AudioSource track = music.Find("MusicFP").GetComponent<AudioSource>();
+        Assert.True(track.isPlaying && track.loop && track.mute);
+        Assert.False(music.Find("MusicJM").GetComponent<AudioSource>().isPlaying);
+        Game.Open("main");
+        Game.Run("press BtnSound");
+        Game.Run("press BtnMusic");
+        Assert.False(track.mute);
+    }
+
+    [Fact]
     public void AWorldIsChosenWithAFreshOrderOfItsGames()
     {
         Game.Run("press KLD");

@@ -11,10 +11,10 @@ public class MiniGameTests
 
     public static TheoryData<string> Games = new TheoryData<string>(Enum.GetNames(typeof(enum_GameItem)).Where(g => g != "None"));
 
-    /// The scene opened for a new child (grade 1) and played until it waits for the answer.
-    static ShowObjInGrid Play(string scene)
+    /// The scene opened for a new child (at grade 1 unless given) and played until it waits for the answer.
+    static ShowObjInGrid Play(string scene, int grade = 1)
     {
-        Game.Play(scene, "Child" + _children++);
+        Game.Play(scene, "Child" + _children++, grade);
         ShowObjInGrid show = Game.Find<ShowObjInGrid>("Canvas");
         Game.Until(() => !show.IsSame && show.MakeUI.Props.TargetItem.All(t => !t.gameObject.activeSelf || t.MoveControl.IsOk), 60);
         if (show is ShowXHC xhc) Game.Until(() => xhc.DrawUI.DragonObj.BMove.IsOk);
@@ -115,5 +115,40 @@ public class MiniGameTests
         ui.TmpResultItem[1].SetValue("5");
         ui.TmpResultItem[1].MyTag = "0";
         Assert.Equal(3, ui.Result);
+    }
+
+    [Fact]
+    public void AKlxwSubtractionAsksWhatIsLeftInTheHouse()
+    {
+        ShowKLXW show = null;
+        for (int i = 0; i < 20 && show?.DrawUI.CurGrade.SF != enum_Calculation.Subtraction; i++) show = (ShowKLXW)Play("KldKLXW", 8);
+        KLXWGrade round = show.DrawUI.CurGrade;
+        Assert.Equal(enum_Calculation.Subtraction, round.SF);
+        Assert.Equal(round.ZDS - round.SubNum.Sum(), show.DrawUI.Result);
+        Answer(show, true);
+        Assert.True(Game.Tipped(show, true));
+        Assert.Equal(1, Game.Saved(show.CurAchItem).AcSuccess);
+    }
+
+    [Fact]
+    public void AJmSumUpToTwentyInTwoBoxesPutsEachThingInABox()
+    {
+        ShowJM show = (ShowJM)Play("MfdJM", 8);
+        for (int i = 0; i < 300; i++)
+        {
+            show.DrawNext();
+            Vector3[] places = show.DrawUI.TmpTargetgridPoints;
+            Assert.Equal(show.DrawUI.CurGrade.ZDS, places.Distinct().Count(p => show.DrawUI.Props.TargetgridPoints.Contains(p)));
+        }
+    }
+
+    [Fact]
+    public void TheTlqRowScrollsUpToBallHundredAndStops()
+    {
+        ShowTLQ show = (ShowTLQ)Play("DfcTLQ");
+        ImgCBox[] balls = show.DrawUI.TmpTargetItem;
+        for (int i = 0; i < 150; i++) Game.Drag(show.Right, show.Right);
+        Assert.Equal(100, balls.Max(b => int.Parse(b.ItemValue)));
+        Assert.Equal(100, balls.Max(b => b.Num.GetValue()));
     }
 }

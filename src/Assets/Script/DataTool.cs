@@ -57,14 +57,14 @@ public static class DataTool
     }
 
     /// <summary>
-    /// 把 total 拆成两个数，两数之和为 total；减法时第一个数不小于第二个；canZero 时可以有 0
+    /// 把 total 拆成两个数，两数之和为 total；第一个数不小于第二个（MakeJM 只限制第一个框的个数）；canZero 时可以有 0
     /// </summary>
     public static void SplitNum(int total, enum_Calculation op, bool canZero, out int[] nums)
     {
         int low = canZero || total < 2 ? 0 : 1;
         int first = Random(low, total - low, true);
         nums = new int[] { first, total - first };
-        if (op == enum_Calculation.Subtraction && nums[0] < nums[1])
+        if (nums[0] < nums[1])
         {
             Array.Reverse(nums);
         }

@@ -145,7 +145,7 @@ public class Lottery : MonoBehaviour
         this.Arrow.gameObject.SetActive(true);
         this.Turntable.gameObject.SetActive(true);
         win = DataTool.Random() <= score / 9f ? true : false;
-        Int32[] wins = DataTool.RandomArrar(9 - score, 0, lcount);
+        Int32[] wins = DataTool.RandomArrar(Math.Min(9 - score, lcount - 1), 0, lcount);
         Int32 winIndex = 0;
         Sprite s = null;
         string judy = string.Empty;

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 游戏主界面
@@ -19,6 +20,23 @@ public class mainScreen : MonoBehaviour
         try
         {
             Questionwin.SetQuestion(n > 0);
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError(ex.Message);
+        }
+    }
+
+    /// <summary>
+    /// 查看成绩（不在游戏中）：各世界的游戏、等级和成就
+    /// </summary>
+    public void ShowScore()
+    {
+        try
+        {
+            Global.instance.IsPlaying = false;
+            Global.instance.Gameinfo.RefreshGame();
+            SceneManager.LoadScene("GameScore");
         }
         catch (Exception ex)
         {

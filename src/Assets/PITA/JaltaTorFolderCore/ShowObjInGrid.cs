@@ -171,6 +171,8 @@ public class ShowObjInGrid : MonoBehaviour {
             InitData();
             MakeUI.Props.UseScreenPos = false;
             Global.instance.Achtable = new System.Collections.Hashtable();
+            Global.instance.SoundControl.StopMusic();
+            Global.instance.SoundControl.PlayMusic(MusicName, true, 0);
         } catch(Exception ex) {
             Debug.LogError(ex.Message);
         }
