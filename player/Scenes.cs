@@ -239,6 +239,7 @@ namespace LoveMath.Player
             info.GameScoreBox = (RectTransform)scoreBox.transform;
             GameScoreBox achs = items.ScoreBox = scoreBox.AddComponent<GameScoreBox>();
             achs.AchListBox = (RectTransform)Obj("AchListBox", scoreBox.transform).transform;
+            achs.AchListBox.pivot = achs.AchListBox.anchorMin = achs.AchListBox.anchorMax = new Vector2(0.5f, 1); // a scrolled list: its top at the box's top
             achs.AchBoxMove = achs.AchListBox.gameObject.AddComponent<MoveAuto>();
             achs.AchBoxMove.EndShow = true;
             achs.AchSound = "Ach";

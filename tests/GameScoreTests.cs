@@ -51,6 +51,9 @@ public class GameScoreTests
         string first = Icons()[0];
         int count = Global.instance.CurUser.GetAchievementItems((enum_GameItem)System.Enum.Parse(typeof(enum_GameItem), first)).Length;
         Assert.Equal(count, Engine.Live().FindAll(b => b is AchItemUI).Count);
+        RectTransform box = (RectTransform)Game.Find<GameScoreBox>("GameScoreBox").transform;
+        float firstRow = ((AchItemUI)Engine.Live().Find(b => b is AchItemUI)).AchRect.position.y;
+        Assert.InRange(firstRow, box.position.y - box.sizeDelta.y * box.lossyScale.y / 2, box.position.y + box.sizeDelta.y * box.lossyScale.y / 2);
         Game.Run("wait 4");
         Assert.Equal("GameScore", Engine.CurrentScene);
         Game.Run("press Home");

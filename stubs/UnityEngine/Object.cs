@@ -278,8 +278,19 @@ namespace UnityEngine
         /// Position in the root's space (the canvas: its centre is 0,0, y up); rotation is left out.
         public Vector3 position
         {
-            get { return _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition); }
-            set { localPosition = _parent == null ? value : Div(value - _parent.position, _parent.lossyScale); }
+            get { return _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition + AnchorPoint); }
+            set { localPosition = _parent == null ? value : Div(value - _parent.position, _parent.lossyScale) - AnchorPoint; }
+        }
+
+        /// Where in the parent's rect, from its pivot, this rect's anchors place it (Unity's anchor reference point).
+        Vector3 AnchorPoint
+        {
+            get
+            {
+                if (!(_parent is RectTransform p) || !(this is RectTransform r)) return Vector3.zero;
+                float ax = r.anchorMin.x + (r.anchorMax.x - r.anchorMin.x) * r.pivot.x, ay = r.anchorMin.y + (r.anchorMax.y - r.anchorMin.y) * r.pivot.y;
+                return new Vector3((ax - p.pivot.x) * p.sizeDelta.x, (ay - p.pivot.y) * p.sizeDelta.y, 0);
+            }
         }
 
         static Vector3 Div(Vector3 a, Vector3 b)
@@ -320,8 +331,9 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f), anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
     }
 }
