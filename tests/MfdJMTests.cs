@@ -50,6 +50,16 @@ public class MfdJMTests
     }
 
     [Fact]
+    public void AFingerLiftedWhoseTouchWasNotSeenLeavesTheAnswersTappable()
+    {
+        Game.Until(() => !show.IsSame && !show.GameOver);
+        Engine.Touches.Add(new Touch { fingerId = 5, phase = TouchPhase.Ended });
+        Host.Frames(1);
+        Game.Tap(Game.Choice(show, show.DrawUI.Result, true));
+        Assert.True(Game.Tipped(show, true));
+    }
+
+    [Fact]
     public void TheBackKeyReturnsToTheMainScreen()
     {
         Game.Run("back");

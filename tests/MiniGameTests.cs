@@ -130,10 +130,12 @@ public class MiniGameTests
         Assert.Equal(1, Game.Saved(show.CurAchItem).AcSuccess);
     }
 
-    [Fact]
-    public void AJmSumUpToTwentyInTwoBoxesPutsEachThingInABox()
+    [Theory]
+    [InlineData(3)] // one box of twelve places, up to ten things
+    [InlineData(8)] // two boxes, sums up to twenty
+    public void EveryJmRoundPutsEachThingInItsOwnPlaceOfTheBoxes(int grade)
     {
-        ShowJM show = (ShowJM)Play("MfdJM", 8);
+        ShowJM show = (ShowJM)Play("MfdJM", grade);
         for (int i = 0; i < 300; i++)
         {
             show.DrawNext();

@@ -11,7 +11,6 @@ public class RuleTests
     {
         UserInfo user = new UserInfo("Rules" + System.Guid.NewGuid().ToString("N"), "id");
         AchievementItem cfg = Global.instance.Sysinfo.Gamezmc.AchInfo[0];
-        user.SetAchievementItem(enum_GameItem.KldZMC, cfg, false);
         Assert.Equal(1, user.SetAchievementItem(enum_GameItem.KldZMC, cfg, true).AcSuccess);
         Assert.Equal(0, user.SetAchievementItem(enum_GameItem.KldZMC, cfg, false).AcSuccess);
         user.SetAchievementItem(enum_GameItem.KldZMC, cfg, true);

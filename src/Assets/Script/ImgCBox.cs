@@ -68,7 +68,7 @@ public class ImgCBox : BaseItem {
         set
         {
             _BoxMode = value;
-            showItem();
+            InitShow();
         }
     }
 

@@ -19,7 +19,11 @@ public static class SoundTools
             obj.transform.SetParent(parent);
             trans = obj.transform;
         }
-        AudioSource audio = trans.GetComponent<AudioSource>() ?? trans.gameObject.AddComponent<AudioSource>();
+        AudioSource audio = trans.GetComponent<AudioSource>();
+        if (audio == null)
+        {
+            audio = trans.gameObject.AddComponent<AudioSource>();
+        }
         if (audio.clip == null)
         {
             audio.clip = Resources.Load<AudioClip>(path + name);

@@ -67,6 +67,7 @@ public class HandTest : MonoBehaviour
         try
         {
             _TaskId = 0;
+            _CurTime = 0;
             _Start = true;
             gameObject.SetActive(true);
         }

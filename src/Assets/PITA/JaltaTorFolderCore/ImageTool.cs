@@ -172,16 +172,20 @@ public class ImageTool {
     /// <returns>true达到目的地</returns>
     public static bool MoveImage(ref RectTransform rectF,Vector3 target,float t,bool isScreenPos = false)
     {
+        if (isScreenPos)
+        {
+            target = CoordinateTool.Screen2UI(target);
+        }
         float distance = Vector3.Distance(rectF.anchoredPosition3D, target);
         if (distance > 1)
         {
             Vector3 tmp = Vector3.Lerp(rectF.anchoredPosition3D, target, t);
-            SetUIPostion(rectF, tmp, isScreenPos);
+            SetUIPostion(rectF, tmp, false);
             return false;
         }
         else if (distance > 0.01f && distance <= 1)
         {
-            ImageTool.SetUIPostion(rectF, target, isScreenPos);
+            ImageTool.SetUIPostion(rectF, target, false);
             return true;
         }
         return true;

@@ -29,6 +29,7 @@ public static class InputCommand
     {
         for (int i = 0; i < _Lifted.Count; i++)
         {
+            if (!_Selected.ContainsKey(_Lifted[i])) continue;
             foreach (BaseItem item in _Selected[_Lifted[i]])
             {
                 if (item != null)

@@ -347,7 +347,7 @@ public class ShowObjInGrid : MonoBehaviour {
 
     public virtual void ShowDebugMsg() {
         try {
-            _msg = "Touch is:{0}" + InputCommand.Inputs.Length.ToString();
+            _msg = string.Format("Touch is:{0}", InputCommand.Inputs.Length);
             if (CurAchItem != null) {
                 _msg += string.Format("1成就类型【{0}】,基数【{1}】,算法【{2}】", CurAchItem.AcType, CurAchItem.AcJS, CurAchItem.AcSF) + "\r\n";
             }

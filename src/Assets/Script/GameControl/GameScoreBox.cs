@@ -110,6 +110,7 @@ public class GameScoreBox : MonoBehaviour
                 }
 
             }
+            Array.Resize(ref _highLightAchs, index);
             _ShowHighlight = true;
             _highLightIndex = 0;
             deltaTime = 1f;

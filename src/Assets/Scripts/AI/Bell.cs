@@ -30,8 +30,8 @@ public class Bell : MonoBehaviour {
         try{
             if(Num != null){
                 Num.ShowMode = enum_ImageMode.OnlyNum;
+                Num.gameObject.SetActive(ShowNum);
             }
-            Num.gameObject.SetActive(ShowNum);
         }catch(System.Exception ex){
             Debug.LogError(ex.Message);
         }

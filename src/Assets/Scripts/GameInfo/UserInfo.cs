@@ -137,7 +137,7 @@ public class UserInfo {
             {
                 Array.Resize<AchievementItem>(ref this.UserAchs, this.UserAchs.Length + 1);
             }
-            this.UserAchs[this.UserAchs.Length - 1] = new AchievementItem()
+            this.UserAchs[this.UserAchs.Length - 1] = aitem = new AchievementItem()
             {
                 AcType = e,
                 AcName = aitem.AcName,
@@ -239,7 +239,7 @@ public class UserInfo {
             {
                 Array.Resize<Goods>(ref this.UserGoods, this.UserGoods.Length + 1);
             }
-            this.UserGoods[this.UserGoods.Length - 1] = new Goods() { Name = name, GoodType = gtype, Count = 1 };
+            this.UserGoods[this.UserGoods.Length - 1] = new Goods() { Name = name, GoodType = gtype, Count = increase };
         }
         else
         {

@@ -492,10 +492,10 @@ public class XHCGrade : Grade
           break;
         case enum_QueueInterval.JustTen:
           this.Interval = XLQSPos;
-          this.XLQS = this.XLQS - (this.XLQS % XLQSPos);
+          this.XLQS = Math.Max(this.XLQS - (this.XLQS % XLQSPos), XLQSPos);
           break;
         case enum_QueueInterval.JustFive:
-          this.XLQS = this.XLQS - (this.XLQS % 5);
+          this.XLQS = Math.Max(this.XLQS - (this.XLQS % 5), 5);
           this.Interval = 5;
           break;
         case enum_QueueInterval.LessTen:

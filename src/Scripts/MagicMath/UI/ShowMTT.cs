@@ -22,6 +22,7 @@ public class ShowMTT : ShowObjInGrid
                 _TaMove.Trans.anchoredPosition3D = OldPos;
             }
             _TaMove = null;
+            _MoveType = 0;
         }
         catch (System.Exception ex)
         {

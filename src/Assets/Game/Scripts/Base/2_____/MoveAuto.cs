@@ -73,6 +73,8 @@ public class MoveAuto : MonoBehaviour {
 
     bool move()
     {
+        if (FollowAngle)
+            RectT.transform.rotation = Quaternion.FromToRotation(Vector3.right, movePoint - RectT.anchoredPosition3D);
         if (Uniform)
         {
             _time += MoveDelta;
@@ -133,7 +135,7 @@ public class MoveAuto : MonoBehaviour {
         //设置角度
         if (FollowAngle)
         {
-            RectT.transform.rotation = Quaternion.FromToRotation(RectT.anchoredPosition3D, movePoint);
+            RectT.transform.rotation = Quaternion.FromToRotation(Vector3.right, movePoint - RectT.anchoredPosition3D);
         }
 
         this.enabled = true;
