@@ -162,7 +162,8 @@ public class MakeJM : MakeObjInGrid
         try
         {
             TmpTargetgridPoints = new Vector3[CurGrade.ZDS];
-            _arr = DataTool.RandomArrar(_T1Count, 0, Mathf.Max(Props.TargetgridPoints.Length / 2, _T1Count));
+            int split = Mathf.Max(Props.TargetgridPoints.Length / 2, _T1Count);
+            _arr = DataTool.RandomArrar(_T1Count, 0, split);
             for (int i = 0; i < _T1Count; i++)
             {
                 TmpTargetgridPoints[i] = Props.TargetgridPoints[_arr[i]];
@@ -170,7 +171,7 @@ public class MakeJM : MakeObjInGrid
 
             if (_T2Count > 0)
             {
-                _arr = DataTool.RandomArrar(_T2Count, Mathf.Max(Props.TargetgridPoints.Length / 2, _T1Count), Props.TargetgridPoints.Length);
+                _arr = DataTool.RandomArrar(_T2Count, split, Props.TargetgridPoints.Length);
 
                 for (int i = 0; i < _T2Count; i++)
                 {
