@@ -112,7 +112,7 @@ public class Lottery : MonoBehaviour
     {
         this.Arrow.gameObject.SetActive(false);
         this.Turntable.gameObject.SetActive(false);
-        angle = -360f / ((float)lcount);
+        angle = -360f / lcount;
 
         lItems = new ImgCBox[lcount];
         for (int i = 0; i < lcount; i++)
@@ -144,11 +144,11 @@ public class Lottery : MonoBehaviour
         turnAngle = -1440;
         this.Arrow.gameObject.SetActive(true);
         this.Turntable.gameObject.SetActive(true);
-        win = DataTool.Random() <= score / 9f ? true : false;
+        win = DataTool.Random() <= score / 9f;
         Int32[] wins = DataTool.RandomArrar(Math.Min(9 - score, lcount - 1), 0, lcount);
         Int32 winIndex = 0;
         Sprite s = null;
-        string judy = string.Empty;
+        string goodsType = string.Empty;
         winGameName = string.Empty;
         if (win)
         {
@@ -170,13 +170,13 @@ public class Lottery : MonoBehaviour
         {
           
                 s = LotterySprite.GetSprite(DataTool.Random(0,LotterySprite.SpriteNum));
-                judy = string.Empty;
+                goodsType = string.Empty;
          
 
             if (win && i == winIndex)
             {
                 winGameName = s.name;
-                wingoodsType = judy;
+                wingoodsType = goodsType;
             }
             if (Array.Exists(wins, e => { return e == i; }))
             {

@@ -97,7 +97,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -121,7 +120,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -146,7 +144,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -165,7 +162,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -202,7 +198,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -224,7 +219,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -242,7 +236,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -277,7 +270,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -300,7 +292,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -316,7 +307,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }
@@ -373,7 +363,6 @@ using UnityEngine.UI;
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
     }

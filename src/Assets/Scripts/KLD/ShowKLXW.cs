@@ -29,7 +29,6 @@ public class ShowKLXW : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 }
@@ -49,7 +48,6 @@ public class ShowKLXW : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -138,7 +136,6 @@ public class ShowKLXW : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -156,7 +153,6 @@ public class ShowKLXW : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -177,7 +173,6 @@ public class ShowKLXW : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -198,7 +193,6 @@ public class ShowKLXW : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 }

@@ -22,7 +22,6 @@ public class ShowZMC : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -52,7 +51,6 @@ public class ShowZMC : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -99,7 +97,6 @@ public class ShowZMC : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -115,7 +112,6 @@ public class ShowZMC : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -134,7 +130,6 @@ public class ShowZMC : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 
@@ -154,7 +149,6 @@ public class ShowZMC : ShowObjInGrid
         }
         catch (Exception e)
         {
-            // Directly call Debug.LogError
             Debug.LogError(e.Message);
         }
 }

@@ -74,28 +74,20 @@ public class MakeJM : MakeObjInGrid
 
     public override ImgCBox AddItem(PicItem p, Vector3 scale, bool silhouette)
     {
-        try
-        {
-        }
-        catch (Exception e)
-        {
-            Debug.LogError(e.Message);
-        }
+        var item = ImageTool.AddImgCBox(p.Name, p.Caption, p.Value, p.ImgMode, Vector3.zero, scale, Props.UseScreenPos, true);
 
-        var i3 = ImageTool.AddImgCBox(p.Name, p.Caption, p.Value, p.ImgMode, Vector3.zero, scale, Props.UseScreenPos, true);
-
-        i3.BackGround.sprite = BtnSprite;
-        i3.SelectImg.sprite = BtnSelectSprite;
-        i3.ItemCount = 0;
-        i3.gameObject.SetActive(false);
-        i3.transform.SetParent(ItemParent);
+        item.BackGround.sprite = BtnSprite;
+        item.SelectImg.sprite = BtnSelectSprite;
+        item.ItemCount = 0;
+        item.gameObject.SetActive(false);
+        item.transform.SetParent(ItemParent);
 
         if (silhouette)
         {
-            ImageTool.SetSilhouette(i3.transform, silhouette);
+            ImageTool.SetSilhouette(item.transform, silhouette);
         }
 
-        return i3;
+        return item;
     }
 
     public override void InitPlace()
