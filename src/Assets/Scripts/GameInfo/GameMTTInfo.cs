@@ -22,9 +22,9 @@ public class GameMTTInfo : GameBaseInfo {
         {
             aryRow[i] = aryRow[i].Trim();
         }
-        Array.Copy(aryRow, 5, MTTGrade.Arr_DZ, 0, 2);
-        Array.Copy(aryRow, 7, MTTGrade.Arr_SF, 0, 2);
-        Array.Copy(aryRow, 1, MTTGrade.Arr_ZDS, 0, 4);
+        Array.Copy(aryRow, MTTGrade.DZPos, MTTGrade.Arr_DZ, 0, MTTGrade.DZLen);
+        Array.Copy(aryRow, MTTGrade.SFPos, MTTGrade.Arr_SF, 0, MTTGrade.SFLen);
+        Array.Copy(aryRow, MTTGrade.ZDSPos, MTTGrade.Arr_ZDS, 0, MTTGrade.ZDSLen);
         this.GradeInfo = new MTTGrade[aryRecord.Length - 1];
         string[] aryNew = null;
         for (int i = 1, count = aryRecord.Length; i < count; i++)
@@ -36,16 +36,16 @@ public class GameMTTInfo : GameBaseInfo {
             grade.GradeType = enum_GameItem.DfcMTT;
             grade.CurGrade = Convert.ToInt32(aryRow[0]);
             //对战
-            aryNew = new string[2];
-            Array.Copy(aryRow, 5, aryNew, 0, 2);
+            aryNew = new string[MTTGrade.DZLen];
+            Array.Copy(aryRow, MTTGrade.DZPos, aryNew, 0, MTTGrade.DZLen);
             grade.GL_DZ = CopyS2F(aryNew);
             //胜负
-            aryNew = new string[2];
-            Array.Copy(aryRow, 7, aryNew, 0, 2);
+            aryNew = new string[MTTGrade.SFLen];
+            Array.Copy(aryRow, MTTGrade.SFPos, aryNew, 0, MTTGrade.SFLen);
             grade.GL_SF = CopyS2F(aryNew);
             //赚大赛
-            aryNew = new string[4];
-            Array.Copy(aryRow, 1, aryNew, 0, 4);
+            aryNew = new string[MTTGrade.ZDSLen];
+            Array.Copy(aryRow, MTTGrade.ZDSPos, aryNew, 0, MTTGrade.ZDSLen);
             grade.GL_ZDS = CopyS2F(aryNew);
             this.GradeInfo[i - 1] = grade;
         }

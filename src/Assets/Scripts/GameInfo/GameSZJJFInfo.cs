@@ -22,10 +22,10 @@ public class GameSZJJFInfo : GameBaseInfo {
         {
             aryRow[i] = aryRow[i].Trim();
         }
-        Array.Copy(aryRow, 1, SZJJFGrade.Arr_WJ, 0, 4);
-        Array.Copy(aryRow, 11, SZJJFGrade.Arr_SF, 0, 2);
-        Array.Copy(aryRow, 5, SZJJFGrade.Arr_DA, 0, 3);
-        Array.Copy(aryRow, 8, SZJJFGrade.Arr_ZDS, 0, 3);
+        Array.Copy(aryRow, SZJJFGrade.WJPos, SZJJFGrade.Arr_WJ, 0, SZJJFGrade.WJLen);
+        Array.Copy(aryRow, SZJJFGrade.SFPos, SZJJFGrade.Arr_SF, 0, SZJJFGrade.SFLen);
+        Array.Copy(aryRow, SZJJFGrade.DAPos, SZJJFGrade.Arr_DA, 0, SZJJFGrade.DALen);
+        Array.Copy(aryRow, SZJJFGrade.ZDSPos, SZJJFGrade.Arr_ZDS, 0, SZJJFGrade.ZDSLen);
         this.GradeInfo = new SZJJFGrade[aryRecord.Length - 1];
         string[] aryNew = null;
         for (int i = 1, count = aryRecord.Length; i < count; i++)
@@ -37,18 +37,18 @@ public class GameSZJJFInfo : GameBaseInfo {
             grade.GradeType = enum_GameItem.SzjlSZJJF;
             grade.CurGrade = Convert.ToInt32(aryRow[0]);
             //胜负
-            aryNew = new string[2];
-            Array.Copy(aryRow, 11, aryNew, 0, 2);
+            aryNew = new string[SZJJFGrade.SFLen];
+            Array.Copy(aryRow, SZJJFGrade.SFPos, aryNew, 0, SZJJFGrade.SFLen);
             grade.GL_SF = CopyS2F(aryNew);
-            aryNew = new string[3];
-            Array.Copy(aryRow, 5, aryNew, 0, 3);
+            aryNew = new string[SZJJFGrade.DALen];
+            Array.Copy(aryRow, SZJJFGrade.DAPos, aryNew, 0, SZJJFGrade.DALen);
             grade.GL_DA = CopyS2F(aryNew);
             //赚大赛
-            aryNew = new string[3];
-            Array.Copy(aryRow, 8, aryNew, 0, 3);
+            aryNew = new string[SZJJFGrade.ZDSLen];
+            Array.Copy(aryRow, SZJJFGrade.ZDSPos, aryNew, 0, SZJJFGrade.ZDSLen);
             grade.GL_ZDS = CopyS2F(aryNew);
-            aryNew = new string[4];
-            Array.Copy(aryRow, 1, aryNew, 0, 4);
+            aryNew = new string[SZJJFGrade.WJLen];
+            Array.Copy(aryRow, SZJJFGrade.WJPos, aryNew, 0, SZJJFGrade.WJLen);
             grade.GL_WJ = CopyS2F(aryNew);
             this.GradeInfo[i - 1] = grade;
         }

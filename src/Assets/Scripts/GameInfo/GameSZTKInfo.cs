@@ -22,10 +22,10 @@ public class GameSZTKInfo : GameBaseInfo {
         {
             aryRow[i] = aryRow[i].Trim();
         }
-        Array.Copy(aryRow, 1, SZTKGrade.Arr_WJ, 0, 4);
-        Array.Copy(aryRow, 8, SZTKGrade.Arr_SF, 0, 2);
-        Array.Copy(aryRow, 5, SZTKGrade.Arr_ZDS, 0, 3);
-        Array.Copy(aryRow, 10, SZTKGrade.Arr_DA, 0, 3);
+        Array.Copy(aryRow, SZTKGrade.WJPos, SZTKGrade.Arr_WJ, 0, SZTKGrade.WJLen);
+        Array.Copy(aryRow, SZTKGrade.SFPos, SZTKGrade.Arr_SF, 0, SZTKGrade.SFLen);
+        Array.Copy(aryRow, SZTKGrade.ZDSPos, SZTKGrade.Arr_ZDS, 0, SZTKGrade.ZDSLen);
+        Array.Copy(aryRow, SZTKGrade.DAPos, SZTKGrade.Arr_DA, 0, SZTKGrade.DALen);
         this.GradeInfo = new SZTKGrade[aryRecord.Length - 1];
         string[] aryNew = null;
         for (int i = 1, count = aryRecord.Length; i < count; i++)
@@ -37,18 +37,18 @@ public class GameSZTKInfo : GameBaseInfo {
             grade.GradeType = enum_GameItem.SzjlSZTK;
             grade.CurGrade = Convert.ToInt32(aryRow[0]);
             //胜负
-            aryNew = new string[2];
-            Array.Copy(aryRow, 8, aryNew, 0, 2);
+            aryNew = new string[SZTKGrade.SFLen];
+            Array.Copy(aryRow, SZTKGrade.SFPos, aryNew, 0, SZTKGrade.SFLen);
             grade.GL_SF = CopyS2F(aryNew);
             //赚大赛
-            aryNew = new string[3];
-            Array.Copy(aryRow, 5, aryNew, 0, 3);
+            aryNew = new string[SZTKGrade.ZDSLen];
+            Array.Copy(aryRow, SZTKGrade.ZDSPos, aryNew, 0, SZTKGrade.ZDSLen);
             grade.GL_ZDS = CopyS2F(aryNew);
-            aryNew = new string[4];
-            Array.Copy(aryRow, 1, aryNew, 0, 4);
+            aryNew = new string[SZTKGrade.WJLen];
+            Array.Copy(aryRow, SZTKGrade.WJPos, aryNew, 0, SZTKGrade.WJLen);
             grade.GL_WJ = CopyS2F(aryNew);
-            aryNew = new string[3];
-            Array.Copy(aryRow, 10, aryNew, 0, 3);
+            aryNew = new string[SZTKGrade.DALen];
+            Array.Copy(aryRow, SZTKGrade.DAPos, aryNew, 0, SZTKGrade.DALen);
             grade.GL_DA = CopyS2F(aryNew);
             this.GradeInfo[i - 1] = grade;
         }

@@ -22,10 +22,10 @@ public class GameSZZHInfo : GameBaseInfo {
         {
             aryRow[i] = aryRow[i].Trim();
         }
-        Array.Copy(aryRow, 1, SZZHGrade.Arr_WJ, 0, 4);
-        Array.Copy(aryRow, 13, SZZHGrade.Arr_ZHK, 0, 2);
-        Array.Copy(aryRow, 5, SZZHGrade.Arr_DA, 0, 3);
-        Array.Copy(aryRow, 8, SZZHGrade.Arr_ZDS, 0, 5);
+        Array.Copy(aryRow, SZZHGrade.WJPos, SZZHGrade.Arr_WJ, 0, SZZHGrade.WJLen);
+        Array.Copy(aryRow, SZZHGrade.ZHKPos, SZZHGrade.Arr_ZHK, 0, SZZHGrade.ZHKLen);
+        Array.Copy(aryRow, SZZHGrade.DAPos, SZZHGrade.Arr_DA, 0, SZZHGrade.DALen);
+        Array.Copy(aryRow, SZZHGrade.ZDSPos, SZZHGrade.Arr_ZDS, 0, SZZHGrade.ZDSLen);
         this.GradeInfo = new SZZHGrade[aryRecord.Length - 1];
         string[] aryNew = null;
         for (int i = 1, count = aryRecord.Length; i < count; i++)
@@ -36,18 +36,18 @@ public class GameSZZHInfo : GameBaseInfo {
             SZZHGrade grade = new SZZHGrade();
             grade.GradeType = enum_GameItem.SzjlSZZH;
             grade.CurGrade = Convert.ToInt32(aryRow[0]);
-            aryNew = new string[2];
-            Array.Copy(aryRow, 13, aryNew, 0, 2);
+            aryNew = new string[SZZHGrade.ZHKLen];
+            Array.Copy(aryRow, SZZHGrade.ZHKPos, aryNew, 0, SZZHGrade.ZHKLen);
             grade.GL_ZHK = CopyS2F(aryNew);
-            aryNew = new string[3];
-            Array.Copy(aryRow, 5, aryNew, 0, 3);
+            aryNew = new string[SZZHGrade.DALen];
+            Array.Copy(aryRow, SZZHGrade.DAPos, aryNew, 0, SZZHGrade.DALen);
             grade.GL_DA = CopyS2F(aryNew);
             //赚大赛
-            aryNew = new string[5];
-            Array.Copy(aryRow, 8, aryNew, 0, 5);
+            aryNew = new string[SZZHGrade.ZDSLen];
+            Array.Copy(aryRow, SZZHGrade.ZDSPos, aryNew, 0, SZZHGrade.ZDSLen);
             grade.GL_ZDS = CopyS2F(aryNew);
-            aryNew = new string[4];
-            Array.Copy(aryRow, 1, aryNew, 0, 4);
+            aryNew = new string[SZZHGrade.WJLen];
+            Array.Copy(aryRow, SZZHGrade.WJPos, aryNew, 0, SZZHGrade.WJLen);
             grade.GL_WJ = CopyS2F(aryNew);
             this.GradeInfo[i - 1] = grade;
         }

@@ -22,9 +22,9 @@ public class GameTLQInfo : GameBaseInfo {
         {
             aryRow[i] = aryRow[i].Trim();
         }
-        Array.Copy(aryRow, 10, TLQGrade.Arr_SF, 0, 2);
-        Array.Copy(aryRow, 1, TLQGrade.Arr_WJ, 0, 4);
-        Array.Copy(aryRow, 5, TLQGrade.Arr_ZDS, 0, 5);
+        Array.Copy(aryRow, TLQGrade.SFPos, TLQGrade.Arr_SF, 0, TLQGrade.SFLen);
+        Array.Copy(aryRow, TLQGrade.WJPos, TLQGrade.Arr_WJ, 0, TLQGrade.WJLen);
+        Array.Copy(aryRow, TLQGrade.ZDSPos, TLQGrade.Arr_ZDS, 0, TLQGrade.ZDSLen);
         this.GradeInfo = new TLQGrade[aryRecord.Length - 1];
         string[] aryNew = null;
         for (int i = 1, count = aryRecord.Length; i < count; i++)
@@ -36,15 +36,15 @@ public class GameTLQInfo : GameBaseInfo {
             grade.GradeType = enum_GameItem.DfcTLQ;
             grade.CurGrade = Convert.ToInt32(aryRow[0]);
             //胜负
-            aryNew = new string[2];
-            Array.Copy(aryRow, 10, aryNew, 0, 2);
+            aryNew = new string[TLQGrade.SFLen];
+            Array.Copy(aryRow, TLQGrade.SFPos, aryNew, 0, TLQGrade.SFLen);
             grade.GL_SF = CopyS2F(aryNew);
-            aryNew = new string[4];
-            Array.Copy(aryRow, 1, aryNew, 0, 4);
+            aryNew = new string[TLQGrade.WJLen];
+            Array.Copy(aryRow, TLQGrade.WJPos, aryNew, 0, TLQGrade.WJLen);
             grade.GL_WJ = CopyS2F(aryNew);
             //赚大赛
-            aryNew = new string[5];
-            Array.Copy(aryRow, 5, aryNew, 0, 5);
+            aryNew = new string[TLQGrade.ZDSLen];
+            Array.Copy(aryRow, TLQGrade.ZDSPos, aryNew, 0, TLQGrade.ZDSLen);
             grade.GL_ZDS = CopyS2F(aryNew);
             this.GradeInfo[i - 1] = grade;
         }

@@ -7,18 +7,18 @@ public class QQBGrade : Grade {
     public const int ZDSLen = 5;
     public float[] GL_ZDS;
     public int ZDS;
-    public const int ZHKPos = 6;
+    public const int ZHKPos = ZDSPos + ZDSLen;
     public const int ZHKLen = 3;
     public float[] GL_ZHK;
     public int ZHK;
-    public const int SFPos = 9;
+    public const int SFPos = ZHKPos + ZHKLen;
     public const int SFLen = 3;
 
     public float[] GL_SF;
     public enum_Calculation SF;
-	public static string[] Arr_ZDS = new string[5];
-	public static string[] Arr_ZHK = new string[3];
-    public static string[] Arr_SF = new string[3];
+	public static string[] Arr_ZDS = new string[ZDSLen];
+	public static string[] Arr_ZHK = new string[ZHKLen];
+    public static string[] Arr_SF = new string[SFLen];
 
     public override bool MakeGrade()
     {

@@ -6,23 +6,23 @@ public class SZJJFGrade : Grade
     public const int WJLen = 4;
     public float[] GL_WJ;
     public int WJ;
-    public const int DAPos = 5;
+    public const int DAPos = WJPos + WJLen;
     public const int DALen = 3;
     public float[] GL_DA;
     public int DA;
-    public const int ZDSPos = 8;
+    public const int ZDSPos = DAPos + DALen;
     public const int ZDSLen = 3;
     public float[] GL_ZDS;
     public int ZDS;
-    public const int SFPos = 11;
+    public const int SFPos = ZDSPos + ZDSLen;
     public const int SFLen = 2;
     public float[] GL_SF;
     public enum_Calculation SF;
 
-	public static string[] Arr_WJ = new string[4];
-    public static string[] Arr_DA = new string[3];
-    public static string[] Arr_ZDS = new string[3];
-    public static string[] Arr_SF = new string[2];
+	public static string[] Arr_WJ = new string[WJLen];
+    public static string[] Arr_DA = new string[DALen];
+    public static string[] Arr_ZDS = new string[ZDSLen];
+    public static string[] Arr_SF = new string[SFLen];
 
     public override bool MakeGrade()
     {

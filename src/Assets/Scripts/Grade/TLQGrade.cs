@@ -7,19 +7,19 @@ public class TLQGrade : Grade
     public float[] GL_WJ;
     public int WJ;
 
-    public const int ZDSPos = 5;
+    public const int ZDSPos = WJPos + WJLen;
     public const int ZDSLen = 5;
     public float[] GL_ZDS;
     public int ZDS;
 
-    public const int SFPos = 10;
+    public const int SFPos = ZDSPos + ZDSLen;
     public const int SFLen = 2;
     public float[] GL_SF;
     public enum_Calculation SF;
 
-	public static string[] Arr_WJ = new string[4];
-    public static string[] Arr_ZDS = new string[5];
-    public static string[] Arr_SF = new string[2];
+	public static string[] Arr_WJ = new string[WJLen];
+    public static string[] Arr_ZDS = new string[ZDSLen];
+    public static string[] Arr_SF = new string[SFLen];
 
     public override bool MakeGrade()
     {
