@@ -200,23 +200,23 @@ public class UserInfo {
         {
             result[i] = defaultname;
         }
-        Goods[] Gs = this.GetGoods(gtype);
-        if (Gs != null && Gs.Length > 0)
+        Goods[] goods = this.GetGoods(gtype);
+        if (goods != null && goods.Length > 0)
         {
-            if (Gs.Length < count)
+            if (goods.Length < count)
             {
-                int[] indexs = DataTool.RandomArrar(Gs.Length,  0, result.Length, false);
-                for (int i = 0; i < Gs.Length; i++)
+                int[] indexs = DataTool.RandomArrar(goods.Length,  0, result.Length, false);
+                for (int i = 0; i < goods.Length; i++)
                 {
-                    result[indexs[i]] = Gs[i].Name;
+                    result[indexs[i]] = goods[i].Name;
                 }
             }
             else
             {
-                int[] indexs = DataTool.RandomArrar(count, 0, Gs.Length, false);
+                int[] indexs = DataTool.RandomArrar(count, 0, goods.Length, false);
                 for (int i = 0; i < indexs.Length; i++)
                 {
-                    result[i] = Gs[indexs[i]].Name;
+                    result[i] = goods[indexs[i]].Name;
                 }
             }
         }

@@ -226,28 +226,28 @@ public class Dragon : MonoBehaviour {
     /// </summary>
     ImgCBox[] initdragon(Transform parent)
     {
-        ImgCBox[] bd = new ImgCBox[BodyLen * 2 + 1];
+        ImgCBox[] parts = new ImgCBox[BodyLen * 2 + 1];
         ImgCBox bodymid = addItem("body" + BodyLen.ToString(), "-1", "-1", enum_ImageMode.OnlyItem, BodySprite,  parent, new Vector3(0, 0), new Vector3(BodyW / BaseItem.ItemSize, BodyH / BaseItem.ItemSize));
-        bd[BodyLen] = bodymid;
+        parts[BodyLen] = bodymid;
 
         for (int j = 1; j < BodyLen; j++)
         {
             ImgCBox bodyimg = addItem("body" + (BodyLen - j).ToString(), "-1", "-1", enum_ImageMode.OnlyItem, BodySprite, parent, new Vector3(-j * BodyW, 0), new Vector3(BodyW / BaseItem.ItemSize, BodyH / BaseItem.ItemSize));
-            bd[BodyLen - j] = bodyimg;
+            parts[BodyLen - j] = bodyimg;
 
             ImgCBox bodyimg2 = addItem("body" + (BodyLen + j).ToString(), "-1", "-1", enum_ImageMode.OnlyItem, BodySprite, parent, new Vector3(j * BodyW, 0), new Vector3(BodyW / BaseItem.ItemSize, BodyH / BaseItem.ItemSize));
-            bd[BodyLen + j] = bodyimg2;
+            parts[BodyLen + j] = bodyimg2;
         }
 
       
-        ImgCBox tail = addItem("Tail", "-1", "-1", enum_ImageMode.OnlyItem, TailSprite, parent, new Vector3(bd[0 +1].Trans.anchoredPosition3D.x - (BodyW + TailW) * 0.5f, 0), new Vector3(TailW / BaseItem.ItemSize, TailH / BaseItem.ItemSize));
-        bd[0] = tail;
+        ImgCBox tail = addItem("Tail", "-1", "-1", enum_ImageMode.OnlyItem, TailSprite, parent, new Vector3(parts[1].Trans.anchoredPosition3D.x - (BodyW + TailW) * 0.5f, 0), new Vector3(TailW / BaseItem.ItemSize, TailH / BaseItem.ItemSize));
+        parts[0] = tail;
 
-        ImgCBox head = addItem("Head", "-1", "-1", enum_ImageMode.OnlyItem, HeadSprite, parent, new Vector3(bd[bd.Length - 1 - 1].Trans.anchoredPosition3D.x + (BodyW + HeadW) * 0.5f, 0), new Vector3(HeadW / BaseItem.ItemSize, HeadH / BaseItem.ItemSize));
-        bd[bd.Length - 1] = head;
+        ImgCBox head = addItem("Head", "-1", "-1", enum_ImageMode.OnlyItem, HeadSprite, parent, new Vector3(parts[parts.Length - 2].Trans.anchoredPosition3D.x + (BodyW + HeadW) * 0.5f, 0), new Vector3(HeadW / BaseItem.ItemSize, HeadH / BaseItem.ItemSize));
+        parts[parts.Length - 1] = head;
 
 
-        return bd;
+        return parts;
     }
 
     ImgCBox addItem(string name, string caption, string value, enum_ImageMode e, Sprite s, Transform parent, Vector3 pos, Vector3 scale)

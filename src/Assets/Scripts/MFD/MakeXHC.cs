@@ -334,17 +334,17 @@ public class MakeXHC : MakeObjInGrid
                 sc = Props.TargetScale;
             }
 
-            var newPosb = ItemTool.GetNearPointInGrid(
+            var hasNewPos = ItemTool.GetNearPointInGrid(
                 b ? TmpResultgridPoints : Props.TargetgridPoints,
                 item.Trans.anchoredPosition3D,
                 sc.x,
                 out newPos);
 
-            var d = ItemTool.FindItemByPostion(TmpTargetItem, newPos);
+            var itemAtNewPos = ItemTool.FindItemByPostion(TmpTargetItem, newPos);
 
             if (b)
             {
-                if (!newPosb || (d != null && d.MyTag.ToString() == _ResultTag))
+                if (!hasNewPos || (itemAtNewPos != null && itemAtNewPos.MyTag.ToString() == _ResultTag))
                 {
                     result = 0;
 
@@ -372,7 +372,7 @@ public class MakeXHC : MakeObjInGrid
             }
             else
             {
-                if (!newPosb || (d != null && d.MyTag.ToString() == _ResultKQTag))
+                if (!hasNewPos || (itemAtNewPos != null && itemAtNewPos.MyTag.ToString() == _ResultKQTag))
                 {
                     if (item.MyTag.ToString() == _ResultTag)
                     {
