@@ -7,7 +7,7 @@ public class NumItem : MonoBehaviour {
     public RectTransform[] NumRect;
     public GameSprites NumW;
     public GameSprites NumB;
-    public int NumType = 0;
+    public int NumType = NumberType.IntPositive;
 
     private int _CurValue = 0;
 

@@ -51,15 +51,15 @@ public class MakeMTT : MakeObjInGrid
         {
             ResultNumMsg.ShowMode = enum_ImageMode.OnlyNum;
             ResultNumMsg.BoxMode = enum_ImgCBoxMode.Normal;
-            ResultNumMsg.Num.NumType = 0;
+            ResultNumMsg.Num.NumType = NumberType.IntPositive;
 
             TargetNumMsg.ShowMode = enum_ImageMode.OnlyNum;
             TargetNumMsg.BoxMode = enum_ImgCBoxMode.Normal;
-            TargetNumMsg.Num.NumType = 0;
+            TargetNumMsg.Num.NumType = NumberType.IntPositive;
 
             FixedNumMsg.ShowMode = enum_ImageMode.OnlyNum;
             FixedNumMsg.BoxMode = enum_ImgCBoxMode.Normal;
-            FixedNumMsg.Num.NumType = 0;
+            FixedNumMsg.Num.NumType = NumberType.IntPositive;
 
             ResultMsgRect.anchoredPosition3D = new Vector3(ImageTool.UIScreen.x * 0.5f - ResultMsgRect.sizeDelta.x * 0.5f, ImageTool.UIScreen.y * 0.5f + ResultMsgRect.sizeDelta.y);
 
@@ -140,7 +140,7 @@ public class MakeMTT : MakeObjInGrid
                 TmpTargetItem[i].Enable = true;
                 TmpTargetItem[i].ShowMode = enum_ImageMode.Num;
                 TmpTargetItem[i].BoxMode = enum_ImgCBoxMode.Normal;
-                TmpTargetItem[i].Num.NumType = 0;
+                TmpTargetItem[i].Num.NumType = NumberType.IntPositive;
                 TmpTargetItem[i].Trans.localScale = Props.TargetScale;
                 TmpTargetItem[i].Trans.anchoredPosition3D = Props.TargetgridPoints[i]; 
                 TmpTargetItem[i].BackGround.sprite = OneSprite;

@@ -74,10 +74,10 @@ public class MakeTLQ : MakeObjInGrid
             _SZ = new int[2];
             SZ1.ShowMode = enum_ImageMode.Num;
             SZ1.BoxMode = enum_ImgCBoxMode.Normal;
-            SZ1.Num.NumType = 0;
+            SZ1.Num.NumType = NumberType.IntPositive;
             SZ2.ShowMode = enum_ImageMode.Num;
             SZ2.BoxMode = enum_ImgCBoxMode.Normal;
-            SZ2.Num.NumType = 0;
+            SZ2.Num.NumType = NumberType.IntPositive;
             Props.TargetgridPoints = CoordinateTool.GetPoints(TargetRect, Props.TargetGridRow, Props.TargetGridCol, HL.localScale);
             scaley = TargetRect.rect.height / Props.TargetGridRow / BaseItem.ItemSize;
             scalex = TargetRect.rect.width / Props.TargetGridCol / BaseItem.ItemSize;
@@ -282,7 +282,7 @@ public class MakeTLQ : MakeObjInGrid
                 {
                     Props.TargetItem[i].ShowMode = enum_ImageMode.Num;
                     Props.TargetItem[i].BoxMode = enum_ImgCBoxMode.Normal;
-                    Props.TargetItem[i].Num.NumType = 0;
+                    Props.TargetItem[i].Num.NumType = NumberType.IntPositive;
                     Props.TargetItem[i].Trans.localScale = Props.TargetScale;
                     Props.TargetItem[i].Circle2D.radius = 130;
                     Props.TargetItem[i].Trans.anchoredPosition3D = pos;
@@ -334,7 +334,7 @@ public class MakeTLQ : MakeObjInGrid
                 TmpTargetItem[i].Enable = true;
                 TmpTargetItem[i].ShowMode = enum_ImageMode.Num;
                 TmpTargetItem[i].BoxMode = enum_ImgCBoxMode.Normal;
-                TmpTargetItem[i].Num.NumType = 0;
+                TmpTargetItem[i].Num.NumType = NumberType.IntPositive;
                 TmpTargetItem[i].Trans.localScale = Props.TargetScale;
                 TmpTargetItem[i].Trans.anchoredPosition3D = Props.TargetgridPoints[i];
                 TmpTargetItem[i].BackGround.sprite = TargetSprite;

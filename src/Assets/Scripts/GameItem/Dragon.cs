@@ -143,7 +143,7 @@ public class Dragon : MonoBehaviour {
                 if (Vector3.Distance(bodys[i].Trans.anchoredPosition3D, pos) < 10)
                 {
                     bodys[i].ShowMode = enum_ImageMode.NumAndItem;
-                    bodys[i].Num.NumType = 0;
+                    bodys[i].Num.NumType = NumberType.IntPositive;
                     bodys[i].SetCaption(caption);
                     return;
                 }

@@ -318,7 +318,7 @@ public class MakeFP : MakeObjInGrid {
                 }
                 else
                 {
-                    TmpResultItem[i].Num.NumType = 0;
+                    TmpResultItem[i].Num.NumType = NumberType.IntPositive;
                     TmpResultItem[i].ShowMode = enum_ImageMode.Num;
                 }
                 TmpResultItem[i].SetCaption(_ResultNum[i].ToString());

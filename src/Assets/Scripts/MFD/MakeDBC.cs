@@ -593,7 +593,7 @@ public class MakeDBC : MakeObjInGrid
             }
             else
             {
-                this.box2Items[index - box1Items.Length].Num.NumType = 0;
+                this.box2Items[index - box1Items.Length].Num.NumType = NumberType.IntPositive;
                 this.box2Items[index - box1Items.Length].ShowMode = enum_ImageMode.NumBkAndItem;
                 if (this.CurGrade.SF == enum_Calculation.Count)
                     this.box2Items[index - box1Items.Length].SetCaption((index + 1).ToString());

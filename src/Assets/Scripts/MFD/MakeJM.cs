@@ -233,7 +233,7 @@ public class MakeJM : MakeObjInGrid
                     SetResultSprite(TmpResultItem[i], _ResultNum[i], CurGrade.SZ);
                 else
                 {
-                    TmpResultItem[i].Num.NumType = 0;
+                    TmpResultItem[i].Num.NumType = NumberType.IntPositive;
                     TmpResultItem[i].ShowMode = enum_ImageMode.Num;
                 }
                 TmpResultItem[i].SetCaption(_ResultNum[i].ToString());
@@ -466,7 +466,7 @@ public class MakeJM : MakeObjInGrid
             }
             else
             {
-                box2Items[index - box1Items.Length].Num.NumType = 0;
+                box2Items[index - box1Items.Length].Num.NumType = NumberType.IntPositive;
                 box2Items[index - box1Items.Length].ShowMode = enum_ImageMode.NumAndItem;
 
                 if (CurGrade.SF == enum_Calculation.Count)

@@ -57,7 +57,6 @@ public class MakeXHC : MakeObjInGrid
             Props.ResultScale = new Vector3(DragonObj.BodyW / BaseItem.ItemSize, DragonObj.BodyH / BaseItem.ItemSize, 1);
 
             Props.TargetGridCol = CurGrade.XLKQ + 1;
-            Props.TargetgridPoints = new Vector3[Props.TargetGridRow * Props.TargetGridCol];
             Props.TargetgridPoints = CoordinateTool.GetPoints(TargetBox, Props.TargetGridRow, Props.TargetGridCol, TargetBox.localScale);
 
             scaley = TargetBox.rect.height / Props.TargetGridRow / BaseItem.ItemSize;
@@ -89,16 +88,16 @@ public class MakeXHC : MakeObjInGrid
             _KQValue = new int[CurGrade.XLKQ + 1];
             _KQValue[CurGrade.XLKQ] = CurGrade.XLSJ[CurGrade.XLSJ.Length - 1];
 
-            int i1 = 0;
-            while (i1 < CurGrade.XLKQ)
+            int kqIndex = 0;
+            while (kqIndex < CurGrade.XLKQ)
             {
                 int index = DataTool.Random(0, TmpResultItem.Length);
                 if (TmpResultItem[index].MyTag.ToString() != _ResultKQTag)
                 {
                     TmpResultItem[index].MyTag = _ResultKQTag;
                     TmpResultItem[index].BackGround.enabled = true;
-                    _KQValue[i1] = Convert.ToInt32(TmpResultItem[index].ItemValue);
-                    i1 += 1;
+                    _KQValue[kqIndex] = Convert.ToInt32(TmpResultItem[index].ItemValue);
+                    kqIndex += 1;
                 }
             }
 
@@ -154,7 +153,7 @@ public class MakeXHC : MakeObjInGrid
                 TmpTargetItem[i].CaptionItem.enabled = false;
 
                 TmpTargetItem[i].ItemCount = 1;
-                TmpTargetItem[i].Num.NumType = 0;
+                TmpTargetItem[i].Num.NumType = NumberType.IntPositive;
                 TmpTargetItem[i].ShowMode = enum_ImageMode.NumAndItem;
                 TmpTargetItem[i].SetValue(_KQValue[i].ToString());
                 TmpTargetItem[i].SetCaption(_KQValue[i].ToString());

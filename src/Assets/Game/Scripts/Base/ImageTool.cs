@@ -229,7 +229,7 @@ public class ImageTool {
 
     public static Sprite GetNumSprite(int NumType, Sprite[] spritesW, Sprite[] spritesB, string n) {
         for (int i = 0; i < 10; i++) {
-            if (NumType == 0) {
+            if (NumType == NumberType.IntPositive) {
                 if (spritesW[i].name == n) {
                     return spritesW[i];
                 }

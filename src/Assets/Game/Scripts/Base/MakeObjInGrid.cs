@@ -62,7 +62,7 @@ public class MakeObjInGrid
             }
             else
             {
-                item.Num.NumType = 0;
+                item.Num.NumType = NumberType.IntPositive;
 
                 item.ShowMode = enum_ImageMode.Num;
             }

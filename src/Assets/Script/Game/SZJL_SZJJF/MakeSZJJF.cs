@@ -129,7 +129,7 @@ public class MakeSZJJF : MakeObjInGrid
                 TmpResultItem[i].ItemCount = 1;
                 TmpResultItem[i].Enable = true;
                 TmpResultItem[i].MyTag = "0";
-                TmpResultItem[i].Num.NumType = 0;
+                TmpResultItem[i].Num.NumType = NumberType.IntPositive;
                 TmpResultItem[i].ShowMode = enum_ImageMode.NumAndItem;
                 TmpResultItem[i].SetCaption(_ResultNum[i].ToString());
                 TmpResultItem[i].SetValue(_ResultNum[i].ToString());

@@ -158,7 +158,7 @@ public class MakeSZTK : MakeObjInGrid
         this.TmpResultItem[i].ItemCount = 1;
         this.TmpResultItem[i].Enable = true;
         this.TmpResultItem[i].MyTag = string.Empty;
-        this.TmpResultItem[i].Num.NumType = 0;
+        this.TmpResultItem[i].Num.NumType = NumberType.IntPositive;
         this.TmpResultItem[i].ShowMode = enum_ImageMode.NumAndItem;
         this.TmpResultItem[i].SetCaption(_SZ[i].ToString());
         this.TmpResultItem[i].SetValue(_SZ[i].ToString());

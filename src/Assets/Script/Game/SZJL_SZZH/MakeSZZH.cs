@@ -119,7 +119,7 @@ public class MakeSZZH : MakeObjInGrid
 								TmpResultItem [i].ItemCount = 1;
 								TmpResultItem [i].Enable = true;
 								TmpResultItem [i].MyTag = "0";
-								TmpResultItem [i].Num.NumType = 0;
+								TmpResultItem [i].Num.NumType = NumberType.IntPositive;
 								TmpResultItem [i].ShowMode = enum_ImageMode.NumAndItem;
 								TmpResultItem [i].SetCaption (_ResultNums [i].ToString ());
 								TmpResultItem [i].SetValue (_ResultNums [i].ToString ());
