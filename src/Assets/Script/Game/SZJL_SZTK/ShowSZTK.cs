@@ -163,15 +163,11 @@ public class ShowSZTK : ShowObjInGrid
 	public override void Submit ()
 	{
 		try {
-			try {
-				base.ResultValue = DrawUI.Result;
-				base.Submit ();
-				
-				if (IsSame) {
-					DrawUI.SetState (false);
-				}
-			} catch (Exception ex) {
-				Debug.LogError (ex.Message);
+			base.ResultValue = DrawUI.Result;
+			base.Submit ();
+			
+			if (IsSame) {
+				DrawUI.SetState (false);
 			}
 		} catch (Exception ex) {
 			Debug.LogError (ex.Message);
